@@ -1,0 +1,7 @@
+/// <summary>
+/// Progress state passed to ToolCallback.
+/// </summary>
+public enum ActionState
+{
+    DoingAction, Stopped, Completed
+}

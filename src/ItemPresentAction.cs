@@ -1,0 +1,7 @@
+/// <summary>
+/// What presenting an item does: give coins or unlock.
+/// </summary>
+public enum ItemPresentAction
+{
+    GiveCoin, Unlock
+}

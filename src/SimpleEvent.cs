@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Event with no arguments.
+/// </summary>
+public delegate void SimpleEvent();

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Flags sit in the high byte, above the low bits, so they can share one int with a tile index.
+/// </summary>
+[Flags]
+public enum tk2dTileFlags {
+	None = 0,
+	FlipX = 0x01000000,
+	FlipY = 0x02000000,
+	Rot90 = 0x04000000,
+}
