@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public delegate void AnimationCallback();
 
 /// <summary>
 /// Record for one running animation: Update moves obj toward targetValue, and the subclass removes
@@ -101,7 +100,7 @@ public class BasicAnimation : MonoBehaviour
 	/// One animation per transform: an earlier one on the same object is dropped without its
 	/// callback, and the new one starts from the current scale.
 	/// </summary>
-	public void Scale(Transform obj,Vector3 targetScale, float speed, AnimationCallback callback,bool cameback = true){
+	public void Scale(Transform obj,Vector3 targetScale, float speed, AnimationCallback callback = null,bool cameback = true){
 		DataAnim anim = allAnimations.Find(delegate(DataAnim animData) {
 			if(animData.obj == obj){
 				return true;

@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections;
 using SimpleJSON;
 
-public delegate void CrossAdsData (CrossAdsManager.GameData data);
 /// <summary>
 /// Loads a JSON list of other games, downloads each live game's image, and hands one GameData at a
 /// time to SuccessGetImageDelegate listeners.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System;
 
-public delegate void TimerTick(string itemId, string timeForItem);
 /// <summary>
 /// Singleton, created on first access and kept across scenes, that saves per-item unlock deadlines
 /// in PlayerPrefs and ticks countdown callbacks.
@@ -126,7 +125,7 @@ public class TimerUnlockItem : MonoBehaviour
 	/// <param name="callback">Callback.</param>
 	/// <param name="startTick">Start tick.</param>
 	/// <param name="repeatTick">Repeat tick.</param>
-	public void GetTimerToUnlockItem(string itemId, string timerFormat, TimerTick callback, string defaultTime, float startTick, float repeatTick)
+	public void GetTimerToUnlockItem(string itemId, string timerFormat, TimerTick callback, string defaultTime = "0", float startTick = 0f, float repeatTick = 1f)
 	{
 		// Only one listener is kept per item id. Later calls for the same id are ignored until it
 		// is removed.
