@@ -12,6 +12,7 @@ namespace Example
 		public static void Register()
 		{
 			Engine.RegisterScene("1_Main_Menu", MainMenu);
+			Engine.RegisterScene("2_Select_Character", SelectCharacter);
 		}
 
 		static GameObject StartAppPrefab()
@@ -83,6 +84,8 @@ namespace Example
 			var camera = Add<Camera>(cameraGui);
 			cameraGui.tag = "MainCamera";
 
+			Stores.Shared(camera);
+			Stores.Presents(camera);
 			var manager = Obj("MenuManager");
 			var popUp = CrossPopup(manager);
 			SkeletonAnimation button(string name, float x, float y, string message, string skin = "default")
@@ -110,7 +113,69 @@ namespace Example
 				m.StartAppPrefab = StartAppPrefab();
 				Set(m, "CrossAds", CrossAdsPrefab());
 				Set(m, "popUpGameObject", popUp);
-				Set(m, "allStores", new StoreManager[0]);
+				Set(m, "allStores", Object.FindObjectsOfType(typeof(StoreManager)));
+			});
+		}
+
+		static Camera GuiCamera()
+		{
+			var g = Obj("GuiCamera", 512, 384, -100);
+			g.tag = "MainCamera";
+			return Add<Camera>(g);
+		}
+
+		static void SelectCharacter()
+		{
+			var camera = GuiCamera();
+			Stores.Shared(camera);
+			var store = Stores.ItemStore("CharacterStore", camera, true, new[] { "char_koala", "char_panda" }, new[] { 300f, 400f });
+			var manager = Obj("SelectionManager");
+			var popUp = CrossPopup(manager);
+			SkeletonAnimation character(string name, float x, string lockedId)
+			{
+				var g = Obj(name, x, 350);
+				Box(g, 180, 260);
+				UIItem(g, manager, "SelectChar");
+				var skeleton = Skeleton(g, name.ToLower(), ("characters_start", 1.5f), ("shaking_after character start", 1f),
+					("character_select", 1f), ("character swing_once randomly", 1f));
+				skeleton._animationName = "characters_start";
+				if (lockedId != null)
+				{
+					var locked = Obj(name + "Lock", x, 350, -1, g);
+					Sprite(locked, "lock");
+					Add<IsItemUnlocked>(g, u =>
+					{
+						u.StoreManagerRef = store;
+						Set(u, "itemId", lockedId);
+						Set(u, "lockedGraphic", locked);
+						Set(u, "disableUIItem", false);
+					});
+				}
+				return skeleton;
+			}
+			var characters = new[] { character("Dog", 170, null), character("Cat", 390, null), character("Koala", 610, "char_koala"), character("Panda", 830, "char_panda") };
+			var clipboard = Skeleton(Obj("Clipboard", 512, 650), "default", ("shaking_after character start", 1f));
+			var popup = Obj("FacebookPopup", 512, 384, -40);
+			var login = Obj("FacebookLogin", 512, 330, -41, popup);
+			Box(login, 200, 80);
+			Button(login, manager, "LoginToFacebook");
+			var closePopup = Obj("FacebookClose", 700, 500, -41, popup);
+			Box(closePopup, 60, 60);
+			Button(closePopup, manager, "OnClosePopup");
+			popup.SetActive(false);
+			var locker = Obj("ButtonLocker", 900, 150);
+			Box(locker, 100, 100);
+			Button(locker, manager, "OnUpLocker");
+			var back = Obj("ButtonBack", 80, 700);
+			Box(back, 100, 100);
+			Button(back, manager, "GoToMainMenu");
+			Add<SelectionManager>(manager, m =>
+			{
+				m.CharactersSkeleton = characters;
+				m.ClipboardSkeleton = clipboard;
+				m.FacebookPopup = popup;
+				m.BtnLock = locker;
+				Set(m, "popUpGameObject", popUp);
 			});
 		}
 	}

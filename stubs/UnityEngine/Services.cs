@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -241,7 +240,7 @@ namespace UnityEngine
 		public byte[] bytes { get { return isDone && error == null ? fetch.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { return new Texture2D(8, 8) { name = url }; } }
-		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
 		public void Dispose() { }
 	}
 
