@@ -13,6 +13,7 @@ namespace Example
 		{
 			Engine.RegisterScene("1_Main_Menu", MainMenu);
 			Engine.RegisterScene("2_Select_Character", SelectCharacter);
+			Engine.RegisterScene("CrossAdsSample", CrossAdsSample);
 		}
 
 		static GameObject StartAppPrefab()
@@ -175,6 +176,21 @@ namespace Example
 				m.ClipboardSkeleton = clipboard;
 				m.FacebookPopup = popup;
 				m.BtnLock = locker;
+				Set(m, "popUpGameObject", popUp);
+			});
+		}
+
+		/// <summary>The cross-promotion package's sample: CROSS_ADS_URL points it at a games list.</summary>
+		static void CrossAdsSample()
+		{
+			GuiCamera();
+			var manager = Obj("ExampleManager");
+			var popUp = CrossPopup(manager);
+			Add<ExampleManager>(manager, m =>
+			{
+				Set(m, "url", System.Environment.GetEnvironmentVariable("CROSS_ADS_URL") ?? "http://games.example:3000/games.json");
+				Set(m, "currentGameName", DorraLinManager.sGameName);
+				Set(m, "CrossAds", CrossAdsPrefab());
 				Set(m, "popUpGameObject", popUp);
 			});
 		}

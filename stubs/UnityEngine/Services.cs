@@ -221,7 +221,7 @@ namespace UnityEngine
 		public static void Label(string text) { }
 	}
 
-	/// <summary>A real GET of http, https and file URLs, in the background; isDone when it ends.</summary>
+	/// <summary>A real GET of http and https URLs in the background, isDone when it ends; a file URL is read at once.</summary>
 	public sealed class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -232,7 +232,11 @@ namespace UnityEngine
 			this.url = url;
 			Uri uri;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri)) fetch = Task.FromException<byte[]>(new ArgumentException("malformed URL"));
-			else if (uri.IsFile) fetch = Task.Run(() => File.ReadAllBytes(uri.LocalPath));
+			else if (uri.IsFile)
+			{
+				try { fetch = Task.FromResult(File.ReadAllBytes(uri.LocalPath)); }
+				catch (Exception e) { fetch = Task.FromException<byte[]>(e); }
+			}
 			else fetch = client.GetByteArrayAsync(uri);
 		}
 		public bool isDone { get { return fetch.IsCompleted; } }
