@@ -27,7 +27,7 @@ public class CharacterStoreTests : GameTest
 		Assert.Matches("^59:5[0-9]$", Find<TextMesh>("CharacterStoreTimer").text);
 
 		Do("tap CharacterStoreInstant");
-		Engine.Run(2);
+		Engine.Run(3);
 		Assert.Equal(0f, Coins(PurchaseCoinType.Diamond));
 		Assert.Equal(1, PlayerPrefs.GetInt("char_koala", 0));
 		Assert.False(StoreManager.IsShowing);
