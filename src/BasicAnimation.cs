@@ -100,7 +100,7 @@ public class BasicAnimation : MonoBehaviour
 	/// One animation per transform: an earlier one on the same object is dropped without its
 	/// callback, and the new one starts from the current scale.
 	/// </summary>
-	public void Scale(Transform obj,Vector3 targetScale, float speed, AnimationCallback callback = null,bool cameback = true){
+	public void Scale(Transform obj,Vector3 targetScale, float speed, AnimationCallback callback,bool cameback = true){
 		DataAnim anim = allAnimations.Find(delegate(DataAnim animData) {
 			if(animData.obj == obj){
 				return true;
@@ -110,6 +110,13 @@ public class BasicAnimation : MonoBehaviour
 			allAnimations.Remove(anim);
 		}
 		allAnimations.Add(new ScaleAnim(obj,speed,targetScale,callback,cameback));
+	}
+
+	/// <summary>
+	/// Scales to the target and stays there, with no callback.
+	/// </summary>
+	public void Scale(Transform obj,Vector3 targetScale, float speed){
+		Scale(obj,targetScale,speed,null,false);
 	}
 
 }

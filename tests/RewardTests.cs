@@ -33,7 +33,7 @@ public class RewardTests : GameTest
 		Engine.Run(1);
 		Assert.True(Engine.FindAny("DayliRewardPanel").activeSelf);
 		Do("tap DayliRewardPanelClose");
-		Engine.Run(2);
+		Engine.Run(3);
 		Assert.False(Engine.FindAny("DayliRewardPanel").activeSelf);
 	}
 
@@ -58,7 +58,7 @@ public class RewardTests : GameTest
 		Engine.Run(1);
 		Assert.False(unlock.IsShowing);
 		Do("tap DayliRewardPanelClose");
-		Engine.Run(2);
+		Engine.Run(3);
 		Assert.True(unlock.IsShowing);
 	}
 

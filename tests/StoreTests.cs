@@ -65,7 +65,7 @@ public class StoreTests : GameTest
 		Assert.Equal(0, PlayerPrefs.GetInt("item_un_StickerPack", 0));
 
 		Do("tap DayliRewardPanelClose");
-		Engine.Run(2);
+		Engine.Run(3);
 		Assert.False(Engine.FindAny("DayliRewardPanel").activeSelf);
 		Assert.True(unlock.IsShowing && Engine.FindAny("UnlockBox").activeSelf);
 	}
@@ -118,7 +118,7 @@ public class StoreTests : GameTest
 		Assert.True(Engine.FindAny("BoostDiamondGetCoins").activeSelf);
 
 		Do("tap BoostDiamondBuy");
-		Engine.Run(2);
+		Engine.Run(3);
 		Assert.False(Engine.FindAny("BoostsPanel").activeSelf);
 		Assert.True(Engine.FindAny("DayliRewardPanel").activeSelf);
 	}
