@@ -38,7 +38,7 @@ namespace Example
 		}
 
 		/// <summary>The music object: the menu's music source, AudioManager's one-shots, kept across scenes while music is on.</summary>
-		static GameObject Music()
+		internal static GameObject Music()
 		{
 			var g = Obj("AudioManager");
 			Add<AudioSource>(g, a => { a.clip = new AudioClip("menu music", 60f); a.loop = true; });
@@ -61,7 +61,7 @@ namespace Example
 		}
 
 		/// <summary>The cross-promotion popup: its root starts hidden; Ad and closeAd call the manager.</summary>
-		static GameObject CrossPopup(GameObject manager)
+		internal static GameObject CrossPopup(GameObject manager)
 		{
 			var root = Obj("CrossPopup", 512, 384, -50);
 			root.SetActive(false);
@@ -119,7 +119,7 @@ namespace Example
 			});
 		}
 
-		static Camera GuiCamera()
+		internal static Camera GuiCamera()
 		{
 			var g = Obj("GuiCamera", 512, 384, -100);
 			g.tag = "MainCamera";

@@ -82,13 +82,15 @@ public class GameManager : MonoBehaviour
 
 	void OnEnable ()
 	{
-		
+		SpineCharacter.Skeleton.state.End += SpineCharacter_state_End;
+		DorraLinManager.Instance.SingleClickBackButton += Instance_SingleClickBackButton;
 	}
 
     void OnDisable()
     {
         // Detaches the Spine end handler so a disabled manager gets no more animation callbacks.
         SpineCharacter.Skeleton.state.End -= SpineCharacter_state_End;
+        DorraLinManager.Instance.SingleClickBackButton -= Instance_SingleClickBackButton;
     }
 
     void Instance_SingleClickBackButton()
@@ -239,6 +241,7 @@ public class GameManager : MonoBehaviour
                 break;
             case 1:
                 sceneState = 2;
+                MucusParts[2].SetActive(true);
                 GotoSecondToolsState();
                 MucusParts[1].SetActive(false);
 

@@ -155,7 +155,7 @@ public class MucusInit : MonoBehaviour {
 			}
 		}
 		
-		else if (transform.name.Contains("co")){
+		else if (transform.name.Contains("co") && transform.name != "targetTelescope"){
 			bool activate = false;
 			
 			if (co_Count < CO_LIMIT){
@@ -293,6 +293,10 @@ public class MucusInit : MonoBehaviour {
 			tele.collider.enabled = true;
 			tele.renderer.enabled = true;
 		}
+
+		// What shows is tracked, so the lantern and the end picture can show it again.
+		if (transform.renderer != null && transform.renderer.enabled)
+			GameManager.Instance.AllActiveMucus.Add(transform.renderer);
 	}
 	
 	void OnTriggerEnter(Collider obj) {

@@ -15,7 +15,7 @@ public class teethInit : MonoBehaviour {
     Color color1, color2;
     float tColor;
     string[] tType=new string[]{"g","m","c"};
-    AudioClip cry, scream;
+    [SerializeField] AudioClip cry, scream;
     public GameObject shape;
     public static Vector3 defPosition;      
     GameObject selShape;

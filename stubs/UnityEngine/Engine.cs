@@ -241,6 +241,23 @@ namespace UnityEngine
 				}
 		}
 
+		/// <summary>As the engine's loading does, a script's serialized fields are never null: empty arrays, lists and strings, new serializable objects.</summary>
+		internal static void Deserialize(Component c)
+		{
+			if (!(c is MonoBehaviour)) return;
+			for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.GetValue(c) != null || f.IsNotSerialized || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+					Type ft = f.FieldType;
+					if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft == typeof(string)) f.SetValue(c, "");
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
+						f.SetValue(c, Activator.CreateInstance(ft));
+				}
+		}
+
 		/// <summary>Calls a message on a component if it declares it, whatever its visibility; errors are logged, as the engine does.</summary>
 		internal static void Send(Component c, string name, params object[] args)
 		{
@@ -279,7 +296,8 @@ namespace UnityEngine
 		}
 		internal static void LogException(Exception e)
 		{
-			Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+			string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
+			Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message + " " + at);
 			if (ThrowErrors) throw new Exception("script error", e);
 		}
 		/// <summary>Tests set this so that a script's exception fails them instead of only being logged.</summary>

@@ -98,6 +98,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
+			Engine.Deserialize(c);
 			c.Attached();
 			if (live && !Engine.loading && activeInHierarchy) Engine.Wake(c);
 			return c;
