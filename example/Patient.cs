@@ -150,19 +150,21 @@ namespace Example
 		{
 			(string name, float x, float y, ToolType[] tools)[] onStart =
 			{
-				("ic_1", 420, 220, new[] { ToolType.Ice }), ("dr_1", 470, 300, new[] { ToolType.MedicalDrop }),
-				("li_1", 560, 300, new[] { ToolType.Lazer }), ("pa_1", 600, 230, new[] { ToolType.Patch }),
-				("tw_1", 520, 200, new[] { ToolType.Tweezer }), ("ba_1", 450, 260, new[] { ToolType.MedicalBandage }),
-				("co_1", 560, 190, new[] { ToolType.CottonTweezer }), ("la_1", 500, 330, new[] { ToolType.Lazer }),
-				("po_1", 620, 300, new[] { ToolType.MedicalSpray }), ("ne_li_2", 400, 300, new[] { ToolType.Needle }),
+				("ic_1", 420, 220, new[] { ToolType.Ice }), ("li_1", 560, 300, new[] { ToolType.Lazer }), ("po_2", 500, 260, new[] { ToolType.MedicalSpray }),
 			};
 			(string name, float x, float y, ToolType[] tools)[] onFirstTools =
 			{
-				("t_nail_1", 430, 330, new[] { ToolType.CutterNail }), ("t_nail_2", 500, 340, new[] { ToolType.CutterNail }),
-				("t_cl_1", 560, 330, new[] { ToolType.NailFile }), ("t_cu_1", 440, 300, new[] { ToolType.CuticleRemover }),
-				("t_cu_2", 520, 300, new[] { ToolType.CuticleRemover }), ("t_lm_1", 600, 300, new[] { ToolType.RaspadorNail }),
-				("fi_dr_2", 470, 230, new[] { ToolType.MedicalDrop }), ("fi_pa_2", 560, 220, new[] { ToolType.Patch }),
-				("ic_2", 620, 250, new[] { ToolType.FixerBrokenFinger }),
+				("t_nail_1", 380, 370, new[] { ToolType.CutterNail }), ("t_nail_2", 440, 370, new[] { ToolType.CutterNail }),
+				("t_cl_1", 500, 370, new[] { ToolType.NailFile }), ("t_lm_1", 560, 370, new[] { ToolType.RaspadorNail }),
+				("ic_2", 620, 370, new[] { ToolType.FixerBrokenFinger }),
+				("t_cu_1", 380, 310, new[] { ToolType.CuticleRemover }), ("t_cu_2", 440, 310, new[] { ToolType.CuticleRemover }),
+				("ne_li_2", 500, 310, new[] { ToolType.Needle }), ("la_1", 560, 310, new[] { ToolType.Lazer }),
+				("po_1", 620, 310, new[] { ToolType.MedicalSpray }),
+				("dr_1", 380, 250, new[] { ToolType.MedicalDrop }), ("pa_1", 440, 250, new[] { ToolType.Patch }),
+				("ba_1", 500, 250, new[] { ToolType.MedicalBandage }), ("ba_2", 560, 250, new[] { ToolType.MedicalBandage }),
+				("co_1", 620, 250, new[] { ToolType.CottonTweezer }),
+				("tw_1", 380, 190, new[] { ToolType.Tweezer }), ("fi_dr_2", 440, 190, new[] { ToolType.MedicalDrop }),
+				("fi_pa_2", 500, 190, new[] { ToolType.Patch }), ("ic_3", 560, 190, new[] { ToolType.Ice }),
 			};
 			foreach (var (list, parent) in new[] { (onStart, start), (onFirstTools, firstTools) })
 				foreach (var m in list)
@@ -221,12 +223,17 @@ namespace Example
 			for (int i = 0; i < all.Length; i++)
 			{
 				var t = all[i];
-				float x = 100 + i * 55, y = i < 8 ? 140 : 60;
-				if (i >= 8) x = 100 + (i - 8) * 55;
+				float x = 170 + (i % 8) * 60, y = i < 8 ? 150 : 70;
 				var body = Obj(t.name, x, -200, -5, secondTools);
 				Sprite(body, t.name);
 				Box(body, 50, 80);
-				Add<Drag>(body, d => { d.CamebackDesiredPos = true; d.activeObjectsWhenDragging = new GameObject[0]; });
+				var drag = Add<Drag>(body, d => d.CamebackDesiredPos = true);
+				if (t.name == "tool14")
+				{
+					drag.LimitDragAxis.y = true;
+					drag.LimitDragMinMove = new Vector3(0, 150, 0);
+					drag.LimitDragMaxMove = new Vector3(0, 500, 0);
+				}
 				Slide(body, new Vector3(x, -200, -5), new Vector3(x, y, -5));
 				if (t.click != "" || t.down != "") UIItem(body, tm, t.click, t.down, t.release);
 				if (t.name == "tool7")
@@ -235,7 +242,7 @@ namespace Example
 					Sprite(effect, "lazer_effect");
 					effect.renderer.enabled = false;
 				}
-				var tipObj = Obj(t.name + "_", x, -150, -4, body);
+				var tipObj = Obj(t.name + "_", x, -200, -4, body);
 				Box(tipObj, 16, 16, true);
 				Set(manager, t.field, Add<_Tool>(tipObj, tool => tool.Type = t.type));
 				if (t.name == "tool2")
@@ -248,7 +255,14 @@ namespace Example
 				}
 				if (t.name == "tool4" || t.name == "tool12")
 					Add<SimpleTk2DAnimation>(body, a => Set(a, "frames", new[] { t.name, t.name + "_b" }));
-				if (t.name == "tool8") Add<ParticleSystem>(Obj("SprayParticles", x, -150, -6, body));
+				if (t.name == "tool8")
+				{
+					Add<ParticleSystem>(Obj("SprayParticles", x, -150, -6, body));
+					var cloud = Obj("SprayCloud", 512, 300, -3);
+					Sprite(cloud, "spray_cloud");
+					cloud.SetActive(false);
+					drag.activeObjectsWhenDragging = new[] { cloud };
+				}
 				if (t.name == "tool13")
 				{
 					var locked = Obj("tool13Lock", x, -200, -6, body);

@@ -81,9 +81,12 @@ namespace Example
 			Input.SetFinger(0, false, at); Engine.Step();
 		}
 
+		/// <summary>Presses, moves a few pixels so the drag starts there, then moves to the point in ten steps.</summary>
 		public static void Drag(Vector2 from, Vector2 to)
 		{
 			Input.SetFinger(0, true, from); Engine.Step();
+			float length = Vector2.Distance(from, to);
+			if (length > 0) { Input.SetFinger(0, true, from + new Vector2((to.x - from.x) * 6 / length, (to.y - from.y) * 6 / length)); Engine.Step(); }
 			for (int i = 1; i <= 10; i++) { Input.SetFinger(0, true, from + new Vector2((to.x - from.x) * i / 10, (to.y - from.y) * i / 10)); Engine.Step(); }
 			Input.SetFinger(0, false, to); Engine.Step();
 		}

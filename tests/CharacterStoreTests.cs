@@ -112,3 +112,31 @@ public class CharacterStoreTests : GameTest
 		Assert.Equal(3, ticks.Count);
 	}
 }
+
+public class ItemStoreTests : PatientTest
+{
+	[Theory]
+	[InlineData(0f, true)]
+	[InlineData(-500f, false)]
+	public void LockedToolIsBoughtAtOnceWithEnoughGold(float goldChange, bool bought)
+	{
+		Patient();
+		Do("tap ArrowForward");
+		Engine.Run(2);
+		Assert.False(Find<Drag>("tool13").enabled);
+		CoinSystemManager.Instance.AddPlayerCoins(PurchaseCoinType.GoldCoin, goldChange);
+		float gold = CoinSystemManager.Instance.GetPlayerCoins(PurchaseCoinType.GoldCoin);
+		Do("tap tool13");
+		Engine.Run(1);
+		Assert.Equal("tool_raspador", Find<SpriteRenderer>("ToolsStoreItem").sprite.name);
+		Assert.Equal("150", Find<TextMesh>("ToolsStorePrice").text);
+		Assert.Equal(bought ? "button_has_coin" : "button_get_coin", Find<SpriteRenderer>("ToolsStoreUnlock").sprite.name);
+
+		Do("tap ToolsStoreUnlock");
+		Engine.Run(3);
+		Assert.Equal(bought ? gold - 150 : gold, CoinSystemManager.Instance.GetPlayerCoins(PurchaseCoinType.GoldCoin));
+		Assert.Equal(bought ? 1 : 0, PlayerPrefs.GetInt("tool_raspador", 0));
+		Assert.Equal(bought, Find<Drag>("tool13").enabled && !Active("tool13Lock"));
+		Assert.Equal(!bought, Active("DayliRewardPanel"));
+	}
+}
