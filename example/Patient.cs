@@ -30,7 +30,7 @@ namespace Example
 			var cameraRender = Add<Camera>(Obj("CameraRenderScene", 512, 384, -100));
 			var gui = Scenes.GuiCamera();
 			var guiCamera = Add<tk2dCamera>(gui.gameObject);
-			Add<EasyTouch>(Obj("EasyTouch"));
+			Add<EasyTouch>(Obj("EasyTouch"), e => e.pickableLayers3D = ~(1 << Teeth.GalleryLayer));
 			Stores.Shared(gui);
 			var toolsStore = Stores.ItemStore("ToolsStore", gui, false, new[] { "tool_raspador" }, new[] { 150f });
 

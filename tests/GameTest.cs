@@ -1,6 +1,9 @@
 // Base of the tests: a fresh engine, empty PlayerPrefs, the start's scenes, and the tagged output.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -12,10 +15,22 @@ public abstract class GameTest : IDisposable
 	readonly StringWriter output = new StringWriter();
 	readonly TextWriter console = Console.Out;
 
+	/// <summary>Every static field of the game as a new start has it, so each test starts the game afresh.</summary>
+	static readonly List<(FieldInfo field, object value)> statics = typeof(GameManager).Assembly.GetTypes()
+		.Where(t => !t.IsGenericTypeDefinition)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly && !f.Name.Contains('<'))
+		.Select(f => (f, f.GetValue(null))).ToList();
+
 	protected GameTest()
 	{
 		Console.SetOut(output);
 		Engine.Reset();
+		foreach (var (field, value) in statics)
+		{
+			field.SetValue(null, value);
+			value?.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(value, null);
+		}
 		PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests.prefs.json");
 		PlayerPrefs.Reload();
 		PlayerPrefs.DeleteAll();

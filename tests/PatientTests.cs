@@ -35,7 +35,7 @@ public class PatientTests : PatientTest
 		Assert.Contains("[sound] play cat cough", Output);
 		Assert.Contains("[android] com.unity3d.player.UnityPlayer.currentActivity.showInterstitial()", Output);
 		Assert.True(Active("MucusStart") && !Active("MucusFirstTools"));
-		Assert.True(Active("ArrowForward") && !Active("ArrowBackward"));
+		Assert.True(Active("ArrowForward") && !Game.ButtonBackwardArrow.activeInHierarchy);
 		Engine.Run(2.1f);
 		Assert.Equal("Breathing_sad_loop", Animation("Patient"));
 	}
@@ -57,7 +57,7 @@ public class PatientTests : PatientTest
 		Do("tap ArrowForward");
 		Assert.Equal(GameManager.CurrentState.FirstTools, Game.SceneState);
 		Assert.Equal("Cat-hand-B", SpriteOf("CharacterHand"));
-		Assert.True(!Active("MucusStart") && Active("MucusFirstTools") && Active("ArrowBackward"));
+		Assert.True(!Active("MucusStart") && Active("MucusFirstTools") && Game.ButtonBackwardArrow.activeInHierarchy);
 
 		Do("tap ArrowForward");
 		Assert.Equal(GameManager.CurrentState.SecondTools, Game.SceneState);
@@ -80,7 +80,7 @@ public class PatientTests : PatientTest
 		Do("tap ArrowBackward");
 		Do("tap ArrowBackward");
 		Assert.Equal(GameManager.CurrentState.Start, Game.SceneState);
-		Assert.True(Active("MucusStart") && !Active("ArrowBackward"));
+		Assert.True(Active("MucusStart") && !Game.ButtonBackwardArrow.activeInHierarchy);
 	}
 
 	[Fact]

@@ -27,6 +27,8 @@ public class EasyTouch : MonoBehaviour
 	public static event GestureHandler On_TouchStart, On_TouchUp, On_SimpleTap, On_DragStart, On_Drag, On_DragEnd,
 		On_PinchIn, On_PinchOut, On_PinchEnd, On_Twist, On_TwistEnd, On_DoubleTap2Fingers;
 
+	/// <summary>The layers whose objects gestures pick, set in the scene.</summary>
+	public LayerMask pickableLayers3D = -1;
 	static Camera pickCamera;
 	static bool pinchEnabled = true;
 	/// <summary>Pixels a finger must move before a touch becomes a drag.</summary>
@@ -68,7 +70,7 @@ public class EasyTouch : MonoBehaviour
 	void StartTouch(Vector2 at)
 	{
 		start = last = at; startTime = Time.time; dragging = false; consumed = false;
-		Collider hit = Physics.Pick(at);
+		Collider hit = Physics.Pick(at, pickableLayers3D);
 		picked = hit != null ? hit.gameObject : null;
 		Raise(On_TouchStart, at, picked);
 	}
@@ -87,7 +89,7 @@ public class EasyTouch : MonoBehaviour
 		if (dragging) Raise(On_DragEnd, at, picked);
 		dragging = false; twoFingers = true; pinching = twisting = false; consumed = true;
 		startTime = Time.time;
-		Collider hit = Physics.Pick(at);
+		Collider hit = Physics.Pick(at, pickableLayers3D);
 		picked = hit != null ? hit.gameObject : null;
 		last = at; lastSecond = at2;
 	}

@@ -108,8 +108,12 @@ namespace UnityEngine
 			foreach (Component c in LiveComponents().ToList()) if (c.awoken) Send(c, "OnApplicationPause", paused);
 		}
 
-		/// <summary>For the host: a live object by name, active or not.</summary>
-		public static GameObject FindAny(string name) { return LiveObjects().FirstOrDefault(g => g.name == name); }
+		/// <summary>For the host: a live object by name, an active one first.</summary>
+		public static GameObject FindAny(string name)
+		{
+			var found = LiveObjects().Where(g => g.name == name).ToList();
+			return found.FirstOrDefault(g => g.activeInHierarchy) ?? found.FirstOrDefault();
+		}
 
 		internal static void Register(GameObject g) { objects.Add(g); g.live = true; }
 		internal static List<GameObject> LiveObjects() { return objects.Where(g => !g.destroyed).ToList(); }

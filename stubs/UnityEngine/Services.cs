@@ -176,11 +176,11 @@ namespace UnityEngine
 		}
 		internal static void Reset() { touching.Clear(); }
 
-		/// <summary>The nearest (smallest z) enabled collider of a live object whose box holds the point in x and y.</summary>
-		internal static Collider Pick(Vector2 p)
+		/// <summary>The nearest (smallest z) enabled collider of a live object on a layer of the mask whose box holds the point in x and y.</summary>
+		internal static Collider Pick(Vector2 p, int layerMask = -1)
 		{
 			return ((Collider[])Object.FindObjectsOfType(typeof(Collider)))
-				.Where(c => { Bounds b = c.bounds; return c.enabled && p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; })
+				.Where(c => { Bounds b = c.bounds; return c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; })
 				.OrderBy(c => c.transform.position.z).FirstOrDefault();
 		}
 	}
