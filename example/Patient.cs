@@ -53,9 +53,9 @@ namespace Example
 
 			var patient = Obj("Patient", 512, 480, 2);
 			var skeleton = Skeleton(patient, "Dog", patientAnimations);
-			var eyes = Obj("EyesCollider", 512, 560, 1);
+			var eyes = Obj("EyesCollider", 512, 560, 1, patient);
 			Box(eyes, 200, 60);
-			var face = Obj("FaceCollider", 512, 470, 1);
+			var face = Obj("FaceCollider", 512, 470, 1, patient);
 			Box(face, 240, 100);
 			var hand = Obj("CharacterHand", 512, 250, 1);
 			var handSprite = Sprite(hand, "Dog-hand-A");
@@ -311,9 +311,9 @@ namespace Example
 			var exit = Obj("TelescopeExit", 950, 160, -61, miniGui);
 			Box(exit, 80, 80);
 			Button(exit, manager, "ExitTelescope");
-			var area = Obj("JoystickArea", 150, 600, -40);
+			var area = Obj("JoystickArea", 330, 600, -40);
 			Box(area, 160, 160);
-			var stick = Obj("Joystick", 150, 600, -45);
+			var stick = Obj("Joystick", 330, 600, -45);
 			Sprite(stick, "joystick");
 			Box(stick, 50, 50);
 			Add<Drag>(stick, d => { d.IsJoystick = true; d.JoystickBounds = area.GetComponent<Collider>(); });

@@ -81,34 +81,40 @@ namespace Example
 			Input.SetFinger(0, false, at); Engine.Step();
 		}
 
-		/// <summary>Presses, moves a few pixels so the drag starts there, then moves to the point in ten steps.</summary>
+		/// <summary>Presses, moves a few pixels so that the drag starts, then carries the pressed point to the other in ten steps.</summary>
 		public static void Drag(Vector2 from, Vector2 to)
 		{
 			Input.SetFinger(0, true, from); Engine.Step();
 			float length = Vector2.Distance(from, to);
-			if (length > 0) { Input.SetFinger(0, true, from + new Vector2((to.x - from.x) * 6 / length, (to.y - from.y) * 6 / length)); Engine.Step(); }
-			for (int i = 1; i <= 10; i++) { Input.SetFinger(0, true, from + new Vector2((to.x - from.x) * i / 10, (to.y - from.y) * i / 10)); Engine.Step(); }
+			Vector2 start = length > 0 ? new Vector2((to.x - from.x) * 6 / length, (to.y - from.y) * 6 / length) : Vector2.zero;
+			from += start; to += start;
+			for (int i = 0; i <= 10; i++) { Input.SetFinger(0, true, from + new Vector2((to.x - from.x) * i / 10, (to.y - from.y) * i / 10)); Engine.Step(); }
 			Input.SetFinger(0, false, to); Engine.Step();
 		}
 
+		/// <summary>One finger presses and starts a drag, a second lands 100 pixels to its right and moves D further, then both lift.</summary>
 		public static void Pinch(Vector2 at, float distance)
 		{
-			Input.SetFinger(0, true, at); Input.SetFinger(1, true, at + new Vector2(100, 0)); Engine.Step();
-			for (int i = 1; i <= 10; i++) { Input.SetFinger(1, true, at + new Vector2(100 + distance * i / 10, 0)); Engine.Step(); }
-			Input.SetFinger(0, false, at); Input.SetFinger(1, false, at + new Vector2(100 + distance, 0)); Engine.Step();
+			TwoFingers(at, (first, i) => first + new Vector2(100 + distance * i / 10, 0));
 		}
 
+		/// <summary>As Pinch, the second finger turning DEG degrees counter-clockwise around the first.</summary>
 		public static void Twist(Vector2 at, float degrees)
 		{
-			Vector2 second = at + new Vector2(100, 0);
-			Input.SetFinger(0, true, at); Input.SetFinger(1, true, second); Engine.Step();
-			for (int i = 1; i <= 10; i++)
+			TwoFingers(at, (first, i) =>
 			{
 				float a = degrees * i / 10 * Mathf.PI / 180;
-				second = at + new Vector2(100 * (float)Math.Cos(a), 100 * (float)Math.Sin(a));
-				Input.SetFinger(1, true, second); Engine.Step();
-			}
-			Input.SetFinger(0, false, at); Input.SetFinger(1, false, second); Engine.Step();
+				return first + new Vector2(100 * (float)Math.Cos(a), 100 * (float)Math.Sin(a));
+			});
+		}
+
+		static void TwoFingers(Vector2 at, Func<Vector2, int, Vector2> second)
+		{
+			Vector2 first = at + new Vector2(0, 6);
+			Input.SetFinger(0, true, at); Engine.Step();
+			Input.SetFinger(0, true, first); Engine.Step();
+			for (int i = 0; i <= 10; i++) { Input.SetFinger(1, true, second(first, i)); Engine.Step(); }
+			Input.SetFinger(0, false, first); Input.SetFinger(1, false, second(first, 10)); Engine.Step();
 		}
 
 		public static void Tap2(Vector2 at)

@@ -214,6 +214,10 @@ public class DragObjects : MonoBehaviour
                 }
                 IsDraging = true;
                 transform.position = touchPos - deltaPosition;
+                // Over the trash the trash opens, and dropping there deletes the sticker.
+                readyTrash = TrashObj != null && TrashObj.collider.bounds.Contains(transform.position);
+                if (TrashObj != null)
+                    TrashObj.GetComponent<tk2dSlicedSprite>().SetSprite(readyTrash ? "trash_open" : "trash_closed");
             }
         }  
     }

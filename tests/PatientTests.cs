@@ -119,7 +119,7 @@ public class PatientTests : PatientTest
 		Do("tap TelescopeTool");
 		Engine.Run(2);
 		Assert.True(!Active("CameraMain") && !Active("CameraMain2"));
-		Do("drag Joystick 60 600");
+		Do("drag Joystick 240 600");
 		Engine.Run(0.5f);
 		Assert.InRange(Engine.FindAny("LensMask").transform.position.x, 280, 500);
 

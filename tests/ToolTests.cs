@@ -183,12 +183,14 @@ public class ToolTests : PatientTest
 	{
 		Treating();
 		Do("drag tool10 ne_li_2");
-		Assert.Contains("MedicalInjectionAbsorb", Output);
-		Assert.True(Find<Drag>("tool10").enabled);
-		Assert.False(Engine.FindAny("ne_li_2").collider.enabled);
+		Assert.False(Find<Drag>("tool10").enabled);
 		Engine.Run(1);
 		Assert.True(Find<tk2dBaseSprite>("ne_li_2").color.a < 0.1f);
 		Assert.Equal(1f, Engine.FindAny("Clock").transform.localScale.x, 1);
+		Do("tap tool10");
+		Assert.Contains("MedicalInjectionAbsorb", Output);
+		Assert.True(Find<Drag>("tool10").enabled);
+		Assert.False(Engine.FindAny("ne_li_2").collider.enabled);
 	}
 
 	[Fact]

@@ -57,11 +57,8 @@ public class EasyTouch : MonoBehaviour
 		else if (down && wasDown && !consumed) Move(at);
 		if (!down && wasDown)
 		{
-			if (!consumed)
-			{
-				if (dragging) Raise(On_DragEnd, at, picked);
-				else if (Time.time - startTime < 1f) Raise(On_SimpleTap, at, picked);
-			}
+			if (dragging) Raise(On_DragEnd, at, picked);
+			else if (!consumed && Time.time - startTime < 1f) Raise(On_SimpleTap, at, picked);
 			Raise(On_TouchUp, at, picked);
 			dragging = false; consumed = false;
 		}
@@ -84,13 +81,12 @@ public class EasyTouch : MonoBehaviour
 		if (dragging && Vector2.Distance(at, last) > 0) Raise(On_Drag, at, picked);
 		last = at;
 	}
+	/// <summary>A second finger turns the touch into a two-finger gesture; a drag under way ends when the fingers lift.</summary>
 	void StartTwoFingers(Vector2 at, Vector2 at2)
 	{
-		if (dragging) Raise(On_DragEnd, at, picked);
-		dragging = false; twoFingers = true; pinching = twisting = false; consumed = true;
+		twoFingers = true; pinching = twisting = false; consumed = true;
 		startTime = Time.time;
-		Collider hit = Physics.Pick(at, pickableLayers3D);
-		picked = hit != null ? hit.gameObject : null;
+		if (!dragging) { Collider hit = Physics.Pick(at, pickableLayers3D); picked = hit != null ? hit.gameObject : null; }
 		last = at; lastSecond = at2;
 	}
 	void TwoFingerMove(Vector2 at, Vector2 at2)

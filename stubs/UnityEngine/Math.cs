@@ -92,6 +92,10 @@ namespace UnityEngine
 		public Vector3 size { get { return extents * 2; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
+		public bool Contains(Vector3 p)
+		{
+			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
+		}
 	}
 
 	/// <summary>Only scale and translation, which is all the GUI code sets.</summary>
