@@ -148,7 +148,7 @@ namespace Example
 			string s = name + ": active=" + g.activeInHierarchy + " position=" + t.position + " scale=" + t.localScale + " rotation=" + t.eulerAngles;
 			var sprite = g.GetComponent<tk2dBaseSprite>();
 			if (sprite != null) s += " sprite=" + sprite.spriteName + " color=" + sprite.color;
-			if (g.renderer != null) s += " renderer=" + (g.renderer.enabled ? "on" : "off");
+			if (g.renderer != null) s += " renderer=" + (g.renderer.enabled ? "on" : "off") + (sprite == null ? " material=" + g.renderer.material.color : "");
 			if (g.collider != null) s += " collider=" + (g.collider.enabled ? "on" : "off");
 			if (g.collider2D != null) s += " collider2D=" + (g.collider2D.enabled ? "on" : "off");
 			var text = g.GetComponent<tk2dTextMesh>();

@@ -14,6 +14,7 @@ namespace Example
 			Engine.RegisterScene("1_Main_Menu", MainMenu);
 			Engine.RegisterScene("2_Select_Character", SelectCharacter);
 			Engine.RegisterScene("3_Patient2", Patient.Build);
+			Engine.RegisterScene("StartMenu", TouchDemo.Build);
 			Engine.RegisterScene("CrossAdsSample", CrossAdsSample);
 		}
 
