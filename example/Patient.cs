@@ -21,6 +21,7 @@ namespace Example
 		public static void Build()
 		{
 			Add<DorraLinManager>(Obj("DorraLinManager"));
+			Add<StartAppHomePlugin>(Obj("StartAppHome"));
 			Scenes.Music();
 			var cameraMain = Add<Camera>(Obj("CameraMain", 512, 384, -100));
 			Add<tk2dCamera>(cameraMain.gameObject);

@@ -82,6 +82,7 @@ namespace Example
 		static void MainMenu()
 		{
 			Add<DorraLinManager>(Obj("DorraLinManager"));
+			Add<StartAppBackAndHomePlugin>(Obj("StartAppBackAndHome"));
 			Music();
 			var cameraGui = Obj("GuiCamera", 512, 384, -100);
 			var camera = Add<Camera>(cameraGui);
@@ -130,6 +131,7 @@ namespace Example
 		static void SelectCharacter()
 		{
 			var camera = GuiCamera();
+			Add<StartAppBackPlugin>(Obj("StartAppBack"));
 			Stores.Shared(camera);
 			var store = Stores.ItemStore("CharacterStore", camera, true, new[] { "char_koala", "char_panda" }, new[] { 300f, 400f });
 			var manager = Obj("SelectionManager");
