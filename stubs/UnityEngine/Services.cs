@@ -162,9 +162,11 @@ namespace UnityEngine
 						now.Add((all[i], all[j]));
 			foreach (var pair in now.Where(p => !touching.Contains(p)).ToList()) Tell(pair, "OnTriggerEnter");
 			foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
-				if (pair.Item1 != null && pair.Item2 != null && pair.Item1.enabled && pair.Item2.enabled) Tell(pair, "OnTriggerExit");
+				if (Live(pair.Item1) && Live(pair.Item2)) Tell(pair, "OnTriggerExit");
 			touching = now;
 		}
+		/// <summary>A collider that was turned off, or whose object was, leaves without an exit message, as in the engine.</summary>
+		static bool Live(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
 		static bool Overlap(Bounds a, Bounds b)
 		{
 			return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y;
