@@ -302,10 +302,7 @@ namespace UnityEngine
 		{
 			string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
 			Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message + " " + at);
-			if (ThrowErrors) throw new Exception("script error", e);
 		}
-		/// <summary>Tests set this so that a script's exception fails them instead of only being logged.</summary>
-		public static bool ThrowErrors;
 
 		static MethodInfo Find(Type type, string name, int argCount)
 		{

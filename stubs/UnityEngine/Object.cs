@@ -75,7 +75,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -105,7 +104,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed); }
-		public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
 		public T GetComponentInChildren<T>() where T : class
 		{
 			return Engine.Hierarchy(this).Where(g => g.activeInHierarchy || g == this).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
@@ -204,17 +202,12 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in Engine.routines.Where(c => c.owner == this && c.methodName == methodName)) c.done = true;
 		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.routines.Where(c => c.owner == this)) c.done = true;
-		}
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, at = Time.time + time, repeat = repeatRate });
 		}
-		public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.name == methodName); }
 		public bool IsInvoking(string methodName) { return Engine.timers.Any(t => t.owner == this && t.name == methodName); }
 

@@ -50,7 +50,6 @@ namespace UnityEngine
 		static void Set(string key, string value) { Values[key] = value; Save(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, "i" + value); }
 		public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
@@ -76,9 +75,8 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
-		internal static void Advance(float dt) { deltaTime = dt; time += dt; realtimeSinceStartup += dt; frameCount++; }
-		internal static void Reset() { deltaTime = 0; time = 0; realtimeSinceStartup = 0; frameCount = 0; }
+		internal static void Advance(float dt) { deltaTime = dt; time += dt; realtimeSinceStartup += dt; }
+		internal static void Reset() { deltaTime = 0; time = 0; realtimeSinceStartup = 0; }
 	}
 
 	public sealed class Random
@@ -87,7 +85,6 @@ namespace UnityEngine
 		public static int seed { set { rng = new System.Random(value); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public sealed class Debug
