@@ -72,10 +72,7 @@ namespace Example
 			var firstTools = Obj("FirstTools", 0, 0, 0, game);
 			var secondTools = Obj("SecondTools", 0, 0, 0, game);
 			HandTools(tools, firstTools, secondTools, toolsStore);
-			var hanky = Obj("Hanky", 930, 300, -5);
-			Sprite(hanky, "hanky");
-			Box(hanky, 80, 80);
-			Button(hanky, tools.gameObject, "HankyClick");
+			SpriteButton("Hanky", 930, 300, -5, 80, tools.gameObject, "HankyClick");
 
 			var hint = Obj("hint", 512, 700, -20);
 			Sprite(hint, "h-");
@@ -95,14 +92,8 @@ namespace Example
 
 			var forward = Arrow("ArrowForward", 950, game, "right_A", "NextPage");
 			var backward = Arrow("ArrowBackward", 74, game, "left_A", "PreviousPage");
-			var home = Obj("ButtonHome", 74, 700, -10);
-			Sprite(home, "home");
-			Box(home, 80, 80);
-			Button(home, game, "homePage");
-			var exit = Obj("ButtonExit", 950, 700, -10);
-			Sprite(exit, "exit");
-			Box(exit, 80, 80);
-			Button(exit, game, "ExitGame");
+			SpriteButton("ButtonHome", 74, 700, -10, 80, game, "homePage");
+			SpriteButton("ButtonExit", 950, 700, -10, 80, game, "ExitGame");
 
 			var fingers = Telescope(game, tools);
 			var fade = Obj("FadeGroup", 512, 384, 1);
@@ -287,10 +278,7 @@ namespace Example
 		/// <summary>The telescope: the tool that opens the view, the joystick that moves the lens, the close-up per finger.</summary>
 		static (GameObject tools, GameObject[] each) Telescope(GameObject game, ToolManager tools)
 		{
-			var mode = Obj("TelescopeModeButton", 330, 700, -5);
-			Sprite(mode, "telescope_mode");
-			Box(mode, 70, 70);
-			Button(mode, game, "GotoTelescopeState");
+			SpriteButton("TelescopeModeButton", 330, 700, -5, 70, game, "GotoTelescopeState");
 			var telescope = Obj("TelescopeTool", 780, 620, -6);
 			Sprite(telescope, "telescope");
 			Box(telescope, 80, 80).enabled = false;
@@ -309,9 +297,7 @@ namespace Example
 			Sprite(back, "left_A");
 			Box(back, 100, 80);
 			UIItem(back, manager, "", "OnDown", "OnRelease");
-			var exit = Obj("TelescopeExit", 950, 160, -61, miniGui);
-			Box(exit, 80, 80);
-			Button(exit, manager, "ExitTelescope");
+			SpriteButton("TelescopeExit", 950, 160, -61, 80, manager, "ExitTelescope", miniGui);
 			var area = Obj("JoystickArea", 330, 600, -40);
 			Box(area, 160, 160);
 			var stick = Obj("Joystick", 330, 600, -45);

@@ -16,11 +16,7 @@ namespace Example
 
 		static GameObject Button(string name, GameObject parent, float x, float y, GameObject target, string message)
 		{
-			var g = Obj(name, x, y, -20, parent);
-			Sprite(g, name);
-			Box(g, 70, 70);
-			Example.Build.Button(g, target, message);
-			return g;
+			return SpriteButton(name, x, y, -20, 70, target, message, parent);
 		}
 
 		public static void Build(GameObject game, GameObject patient, Camera gui)
