@@ -67,8 +67,7 @@ public class EasyTouch : MonoBehaviour
 	void StartTouch(Vector2 at)
 	{
 		start = last = at; startTime = Time.time; dragging = false; consumed = false;
-		Collider hit = Physics.Pick(at, pickableLayers3D);
-		picked = hit != null ? hit.gameObject : null;
+		picked = Physics.PickObject(at, pickableLayers3D);
 		Raise(On_TouchStart, at, picked);
 	}
 	void Move(Vector2 at)
@@ -86,7 +85,7 @@ public class EasyTouch : MonoBehaviour
 	{
 		twoFingers = true; pinching = twisting = false; consumed = true;
 		startTime = Time.time;
-		if (!dragging) { Collider hit = Physics.Pick(at, pickableLayers3D); picked = hit != null ? hit.gameObject : null; }
+		if (!dragging) picked = Physics.PickObject(at, pickableLayers3D);
 		last = at; lastSecond = at2;
 	}
 	void TwoFingerMove(Vector2 at, Vector2 at2)
@@ -146,8 +145,7 @@ public class EasyButton : MonoBehaviour
 		bool down, wasDown;
 		Vector2 at = Input.Finger(0, out down, out wasDown);
 		if (down == wasDown) return;
-		Collider hit = Physics.Pick(at);
-		bool over = hit != null && hit.gameObject == gameObject;
+		bool over = Physics.PickObject(at) == gameObject;
 		if (down) pressed = over;
 		else if (pressed && over && On_ButtonUp != null) { pressed = false; On_ButtonUp(name); }
 	}

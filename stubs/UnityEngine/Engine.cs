@@ -276,9 +276,8 @@ namespace UnityEngine
 			bool received = false;
 			foreach (Component c in target.components.ToList())
 			{
-				MethodInfo m = Find(c.GetType(), method, args.Length);
 				object[] given = args;
-				if (m == null && args.Length > 0) { m = Find(c.GetType(), method, 0); given = new object[0]; }
+				MethodInfo m = FindTaking(c.GetType(), method, ref given);
 				if (m == null) continue;
 				received = true;
 				Invoke(c, m, given);
@@ -288,8 +287,7 @@ namespace UnityEngine
 		/// <summary>Calls a method by name (Invoke, StartCoroutine by name, UI messages), with or without its argument.</summary>
 		internal static object Call(Component c, string name, params object[] args)
 		{
-			MethodInfo m = Find(c.GetType(), name, args.Length);
-			if (m == null && args.Length > 0) { m = Find(c.GetType(), name, 0); args = new object[0]; }
+			MethodInfo m = FindTaking(c.GetType(), name, ref args);
 			if (m == null) { Debug.LogError(c.GetType().Name + " has no method " + name); return null; }
 			return Invoke(c, m, args);
 		}
@@ -304,6 +302,13 @@ namespace UnityEngine
 			Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message + " " + at);
 		}
 
+		/// <summary>The method taking the arguments, else one taking none, which then gets none.</summary>
+		static MethodInfo FindTaking(Type type, string name, ref object[] args)
+		{
+			MethodInfo m = Find(type, name, args.Length);
+			if (m == null && args.Length > 0) { m = Find(type, name, 0); if (m != null) args = new object[0]; }
+			return m;
+		}
 		static MethodInfo Find(Type type, string name, int argCount)
 		{
 			var key = (type, name, argCount);

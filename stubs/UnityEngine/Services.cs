@@ -175,6 +175,13 @@ namespace UnityEngine
 		}
 		internal static void Reset() { touching.Clear(); }
 
+		/// <summary>The object of the collider Pick finds, or null.</summary>
+		internal static GameObject PickObject(Vector2 p, int layerMask = -1)
+		{
+			Collider hit = Pick(p, layerMask);
+			return hit != null ? hit.gameObject : null;
+		}
+
 		/// <summary>The nearest (smallest z) enabled collider of a live object on a layer of the mask whose box holds the point in x and y.</summary>
 		internal static Collider Pick(Vector2 p, int layerMask = -1)
 		{
