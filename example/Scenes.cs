@@ -61,19 +61,18 @@ namespace Example
 			return System.Array.ConvertAll(kinds, k => new AudioClip(animal + " " + k));
 		}
 
-		/// <summary>The cross-promotion popup: its root starts hidden; Ad and closeAd call the manager.</summary>
+		/// <summary>The cross-promotion popup: its root starts hidden; Ad, which shows the game's picture, and closeAd call the manager.</summary>
 		internal static GameObject CrossPopup(GameObject manager)
 		{
 			var root = Obj("CrossPopup", 512, 384, -50);
 			root.SetActive(false);
-			var popUp = Obj("popUp", 512, 384, -50, root);
-			Add<MeshRenderer>(popUp);
+			GameObject popUp = null;
 			foreach (string name in new[] { "mask1", "Ad", "closeAd" })
 			{
 				var g = Obj(name, name == "closeAd" ? 760 : 512, name == "closeAd" ? 600 : 384, name == "mask1" ? -49 : -51, root);
 				Add<MeshRenderer>(g).enabled = false;
 				Box(g, name == "mask1" ? 1024 : name == "Ad" ? 400 : 60, name == "mask1" ? 768 : name == "Ad" ? 300 : 60).enabled = false;
-				if (name == "Ad") Button(g, manager, "callAd");
+				if (name == "Ad") { Button(g, manager, "callAd"); popUp = g; }
 				if (name == "closeAd") Button(g, manager, "closeAd");
 			}
 			return popUp;

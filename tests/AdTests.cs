@@ -45,17 +45,16 @@ public class AdTests : GameTest
 	[Fact]
 	public void InterstitialTriesAppLovinThenFallsThroughTheVideoNetworksToStartApp()
 	{
-		Ads.ManagedShowInterstitial();
-		Assert.Contains("[android] com.unity3d.player.UnityPlayer.currentActivity.showInterstitial()", Output);
-		Forget();
-		Callback("OnAmazonInterstitialFailed", "no fill");
-		Assert.Contains("[ads] AdColony no video\nAdColony Failed", Output);
-		Assert.Contains("[ads] Vungle no video\nVungle Failed", Output);
-		Assert.Contains("[ads] StartApp showAd\n[ads] StartApp loadAd", Output);
-		Forget();
-		Ads.ManagedShowInterstitial();
-		Assert.Contains("[android]", Output);
-		Assert.DoesNotContain("AdColony", Output);
+		for (int i = 0; i < 2; i++)
+		{
+			Forget();
+			Do("tap buttonMoreGames");
+			Do("wait 1");
+			Assert.Contains("[android] com.unity3d.player.UnityPlayer.currentActivity.showInterstitial()\nOnAmazonInsterstitialFailed:no ad", Output);
+			Assert.Contains("[ads] AdColony no video\nAdColony Failed", Output);
+			Assert.Contains("[ads] Vungle no video\nVungle Failed", Output);
+			Assert.Contains("[ads] StartApp showAd\n[ads] StartApp loadAd", Output);
+		}
 	}
 
 	[Fact]

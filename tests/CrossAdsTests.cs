@@ -89,11 +89,12 @@ public class CrossAdsTests : GameTest
 
 		foreach (string name in new[] { "Ad", "mask1", "closeAd" })
 			Assert.True(Engine.FindAny(name).GetComponent<Renderer>().enabled && Engine.FindAny(name).GetComponent<Collider>().enabled);
-		Assert.EndsWith(".png", Engine.FindAny("popUp").GetComponent<Renderer>().material.GetTexture("_MainTex").name);
+		Assert.EndsWith(".png", Engine.FindAny("Ad").GetComponent<Renderer>().material.GetTexture("_MainTex").name);
 
 		Do("tap Ad");
 		Assert.Contains("[open url] market://details?id=Game", Output);
-		Assert.False(Engine.FindAny("Ad").GetComponent<Renderer>().enabled);
+		foreach (string name in new[] { "Ad", "mask1", "closeAd" })
+			Assert.False(Engine.FindAny(name).GetComponent<Renderer>().enabled || Engine.FindAny(name).GetComponent<Collider>().enabled);
 		Assert.True(Engine.FindAny("CrossPopup").activeSelf);
 	}
 

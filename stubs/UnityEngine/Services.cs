@@ -254,7 +254,8 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
-	/// <summary>The Android bridge: each call is printed.</summary>
+	/// <summary>The Android bridge: each call is printed. The game's activity has no ad network here:
+	/// its interstitial answers, as the activity does when it has none, with a message to the ad object.</summary>
 	public class AndroidJavaObject : IDisposable
 	{
 		protected string path;
@@ -262,6 +263,9 @@ namespace UnityEngine
 		public void CallStatic(string method, params object[] args)
 		{
 			Console.WriteLine("[android] " + path + "." + method + "(" + string.Join(", ", args) + ")");
+			GameObject ads = GameObject.Find("StartAppPrefab(Clone)");
+			if (path.EndsWith(".currentActivity") && method == "showInterstitial" && ads != null)
+				Engine.SendMessage(ads, "OnAmazonInterstitialFailed", "no ad");
 		}
 		public void Dispose() { }
 	}
