@@ -52,6 +52,16 @@ public class DayliRewardStoreManager : StoreManager
         layerMask = layerStore.value;
         // May be null when no UnlockStoreManager is in the scene; Show checks for that before use.
         unlockStoreRef = FindObjectOfType(typeof (UnlockStoreManager)) as UnlockStoreManager;
+        // One-time items saved as used stay hidden, with the item that took their place shown:
+        // the more-games item for Facebook, the channel item for the others.
+        foreach (Transform item in storeObj.transform)
+        {
+            if (PlayerPrefs.GetInt(STORE_PREFIX_PREFS + item.name, ITEM_ACTIVE) == ITEM_DEACTIVED)
+            {
+                item.gameObject.SetActive(false);
+                (item.gameObject == itemFacebook ? itemMoreGames : itemDorraLinTv).SetActive(true);
+            }
+        }
         Bind();
     }
 

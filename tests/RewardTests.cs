@@ -114,6 +114,19 @@ public class RewardTests : GameTest
 		Assert.False(Engine.FindAny("RewardFacebook").activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("dayli_store_RewardFacebook", 0));
 		Assert.True(Engine.FindAny("RewardMoreGames").activeSelf);
+
+		Do("tap RewardMail");
+		Engine.Run(3);
+		Do("load 2_Select_Character");
+		Do("tap ButtonDayliReward");
+		Engine.Run(1);
+		float before = Gold;
+		Do("tap 250 520");
+		Do("tap 750 520");
+		Engine.Run(1);
+		Assert.False(Engine.FindAny("RewardFacebook").activeSelf || Engine.FindAny("RewardMail").activeSelf);
+		Assert.True(Engine.FindAny("RewardMoreGames").activeSelf && Engine.FindAny("RewardDorraLinTv").activeSelf);
+		Assert.Equal(before, Gold);
 	}
 
 	[Fact]
