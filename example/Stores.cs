@@ -28,7 +28,7 @@ namespace Example
 			Add<StoreButton>(plus);
 
 			var reward = DayliReward(camera, topGold, plusCollider);
-			Boosts(camera);
+			Boosts(camera, topGold);
 			Unlock(camera, reward);
 			Add<StoreButtonsManager>(Obj("StoreButtonsManager"), m =>
 			{
@@ -109,11 +109,12 @@ namespace Example
 			return store;
 		}
 
-		static void Boosts(Camera camera)
+		static void Boosts(Camera camera, TextMesh topGold)
 		{
 			var store = Add<UnlockBoostsStoreManager>(Obj("BoostsStore"));
 			var panel = Panel("BoostsPanel", store, camera, s => OpenButton("ButtonBoosts", 900, 440));
 			Set(store, "storeObj", panel);
+			Set(store, "labelTopGoldCoin", topGold);
 			Set(store, "labelGoldCoin", Label("BoostsGold", panel, 300, 650));
 			Set(store, "labelDiamond", Label("BoostsDiamond", panel, 500, 650));
 			void item(string name, string id, float price, bool exchange, float x)
@@ -150,18 +151,21 @@ namespace Example
 
 		static void Unlock(Camera camera, DayliRewardStoreManager reward)
 		{
-			var target = Obj("StickerPack", 200, 200, -5);
+			var target = Obj("StickerPack", 220, 210, -5);
 			Sprite(target, "sticker_pack");
-			var itemLock = Obj("StickerPackLock", 200, 200, -6, target);
+			Box(target, 60, 60);
+			Button(target, target, "ShowStore");
+			var itemLock = Obj("StickerPackLock", 220, 210, -6, target);
 			Sprite(itemLock, "lock");
+			var store = Add<UnlockStoreManager>(Obj("UnlockStore"));
 			Add<ItemUnlockBinder>(target, b =>
 			{
+				b.StoreManagerRef = store;
 				b.LockGraphic = itemLock;
 				b.CoinType = PurchaseCoinType.GoldCoin;
 				b.Price = 200;
 			});
 
-			var store = Add<UnlockStoreManager>(Obj("UnlockStore"));
 			var box = Obj("UnlockBox", 512, 384, -80);
 			Box(Obj("UnlockBoxMask", 512, 384, -60, box), 1024, 768);
 			var bigLock = Obj("UnlockBigLock", 512, 450, -81, box);
@@ -236,6 +240,7 @@ namespace Example
 			Set(store, "buttonGraphicGetCoin", new UnityEngine.Sprite("button_get_coin"));
 			Set(store, "labelGoldCoin", Label(name + "Gold", panel, 300, 650));
 			Set(store, "labelDiamond", Label(name + "Diamond", panel, 500, 650));
+			Set(store, "labelTopCoin", Engine.FindAny("TopGold").GetComponent<TextMesh>());
 			Set(store, "labelPrice", Label(name + "Price", panel, 560, 300));
 			Set(store, "spriteChar", Add<SpriteRenderer>(Obj(name + "Item", 512, 480, -72, panel)));
 			Set(store, "timerUnlock", Label(name + "Timer", panel, 512, 380));

@@ -63,6 +63,10 @@ public class ItemUnlockBinder : ItemBaseBinder {
 
 
 	
+	public void ShowStore(){
+		storeManager.Show(this);
+	}
+
 	void Start () {
 		isUnlocked = PlayerPrefs.GetInt(ITEM_UNLOCK_PREFIX+name,ITEM_LOCKED) == ITEM_LOCKED? false:true;
 		if(isUnlocked){

@@ -22,6 +22,7 @@ public class CharacterStoreTests : GameTest
 		Do("tap CharacterStoreUnlock");
 		Engine.Run(1.5f);
 		Assert.Equal(200f, Coins(PurchaseCoinType.GoldCoin));
+		Assert.Equal("200", Find<TextMesh>("TopGold").text);
 		Assert.True(TimerUnlockItem.Instance.IsUnlockingItem("char_koala"));
 		Assert.True(Engine.FindAny("CharacterStoreInstant").activeSelf);
 		Assert.Matches("^59:5[0-9]$", Find<TextMesh>("CharacterStoreTimer").text);

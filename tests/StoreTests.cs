@@ -34,16 +34,16 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void UnlockingAnItemTakesItsPriceAndSavesIt()
+	public void TappingALockedItemOpensItsUnlockWhichTakesItsPriceAndSavesIt()
 	{
-		Find<UnlockStoreManager>("UnlockStore").Show(Find<ItemUnlockBinder>("StickerPack"));
+		Do("tap StickerPack");
 		Engine.Run(0.5f);
 		Assert.Equal("200", Find<TextMesh>("UnlockPrice").text);
 		Assert.Equal("button_unlock", Find<SpriteRenderer>("UnlockButton").sprite.name);
 
 		Do("tap UnlockButton");
 		Engine.Run(1);
-		Assert.Equal(300f, Coins(PurchaseCoinType.GoldCoin));
+		Assert.Equal("300", Find<TextMesh>("TopGold").text);
 		Assert.Equal(1, PlayerPrefs.GetInt("item_un_StickerPack", 0));
 		Assert.False(Engine.FindAny("StickerPackLock").activeSelf);
 		Assert.False(Engine.FindAny("UnlockBox").activeSelf);
@@ -54,7 +54,7 @@ public class StoreTests : GameTest
 	{
 		CoinSystemManager.Instance.AddPlayerCoins(PurchaseCoinType.GoldCoin, -450);
 		var unlock = Find<UnlockStoreManager>("UnlockStore");
-		unlock.Show(Find<ItemUnlockBinder>("StickerPack"));
+		Do("tap StickerPack");
 		Engine.Run(0.5f);
 		Assert.Equal("button_get_coins", Find<SpriteRenderer>("UnlockButton").sprite.name);
 
@@ -105,6 +105,7 @@ public class StoreTests : GameTest
 		Do("tap BoostDiamondBuy");
 		Engine.Run(1);
 		Assert.Equal(300f, Coins(PurchaseCoinType.GoldCoin));
+		Assert.Equal("300", Find<TextMesh>("TopGold").text);
 		Assert.Equal(2f, Coins(PurchaseCoinType.Diamond));
 	}
 
