@@ -99,7 +99,9 @@ namespace Example
 					if (tipName == "tool3_") Add<ParticleSystem>(Obj("WaterParticles", x, -170, -6, tip));
 				}
 			}
-			Add<drillRotate>(Engine.FindAny("tool1"));
+			var drill = Engine.FindAny("tool1");
+			Add<drillRotate>(drill);
+			UIItem(drill, drill, "", "drill");
 			var extractor = Engine.FindAny("tool4").AddComponent<Animation>();
 			foreach (string name in Names) extractor.AddClip(name, 1f);
 		}

@@ -594,10 +594,12 @@ public class GameManager : MonoBehaviour
     }
     void hideGallery()
     {
-        // Restores tool4 to full opacity and makes it draggable again, so the tool works once the
-        // gallery closes.
+        // Restores tool4 to full opacity, makes it draggable again and turns its tip back on, so
+        // the tool works once the gallery closes; the tooth just replaced takes no tool.
         GameObject.Find("tool4").GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
         GameObject.Find("tool4").GetComponent<Drag>().enabled = true;
+        GameObject.Find("tool41").transform.collider.enabled = true;
+        teethExtract.transform.collider.enabled = false;
 
 
         // Only gallery targets whose names are 8 or 6 characters long get a new sprite. Any other

@@ -91,6 +91,18 @@ public class TeethTests : PatientTest
 		Assert.False(Engine.FindAny("bgTeeth").renderer.enabled || Engine.FindAny("_8_0").renderer.enabled);
 		Assert.True(Find<Drag>("tool4").enabled);
 		Assert.Contains("[sound] play tooth in place", Output);
+
+		Do("drag tool4 " + Engine.FindAny(tooth).transform.position.x + " 300");
+		Do("drag tool4 " + tooth);
+		Do("shake");
+		Assert.False(Engine.FindAny("bgTeeth").renderer.enabled);
+		string second = tooth == "lo02t002" ? "up01t1" : "lo02t002";
+		Do("drag tool4 " + second);
+		Do("shake");
+		Engine.Run(1.2f);
+		Do("tap _10_0");
+		Assert.Equal(second.Substring(0, second.Length - 4) + "_10_0", SpriteOf(second + "Root"));
+		Assert.Equal(replaced, SpriteOf(tooth + "Root"));
 	}
 
 	[Fact]
@@ -148,7 +160,7 @@ public class TeethTests : PatientTest
 	public void DrillSpinsWhileItMayAndThePlateTiltsTool1()
 	{
 		var drill = Find<drillRotate>("tool1");
-		drill.StartCoroutine("drill");
+		Do("tap tool1");
 		var sprites = new System.Collections.Generic.HashSet<string>();
 		for (int i = 0; i < 6; i++) { Engine.Step(); sprites.Add(SpriteOf("tool1")); }
 		Assert.Equal(new[] { "tool1", "tool1_rotation" }, sprites.OrderBy(s => s));

@@ -267,8 +267,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Find(c.GetType(), name, args.Length);
 			if (m == null) return;
-			object result = Invoke(c, m, args);
-			if (result is IEnumerator && c is MonoBehaviour) StartRoutine((MonoBehaviour)c, (IEnumerator)result, name);
+			Deliver(c, m, args, name);
 		}
 		/// <summary>SendMessage: the method on every component of the target that declares it, with or without the argument.</summary>
 		internal static void SendMessage(GameObject target, string method, params object[] args)
@@ -280,7 +279,7 @@ namespace UnityEngine
 				MethodInfo m = FindTaking(c.GetType(), method, ref given);
 				if (m == null) continue;
 				received = true;
-				Invoke(c, m, given);
+				Deliver(c, m, given, method);
 			}
 			if (!received) Debug.LogError("SendMessage " + method + " has no receiver on " + target.name);
 		}
@@ -290,6 +289,12 @@ namespace UnityEngine
 			MethodInfo m = FindTaking(c.GetType(), name, ref args);
 			if (m == null) { Debug.LogError(c.GetType().Name + " has no method " + name); return null; }
 			return Invoke(c, m, args);
+		}
+		/// <summary>A message that returns a coroutine runs as one, as the engine does.</summary>
+		static void Deliver(Component c, MethodInfo m, object[] args, string name)
+		{
+			object result = Invoke(c, m, args);
+			if (result is IEnumerator && c is MonoBehaviour) StartRoutine((MonoBehaviour)c, (IEnumerator)result, name);
 		}
 		static object Invoke(Component c, MethodInfo m, object[] args)
 		{
