@@ -164,8 +164,8 @@ public class EndGameManager : MonoBehaviour {
 		}
 		
 		// Deactivating the root also disables this component, which runs OnDisable and restores
-		// the player colliders.
-		transform.root.gameObject.SetActiveRecursively(false);
+		// the player colliders. Only the root is turned off, so the screen comes back as it was.
+		transform.root.gameObject.SetActive(false);
 		for(int i = 0; i < ObjectsToActiveWhenBackNavigate.Length; i ++){
 			ObjectsToActiveWhenBackNavigate[i].SetActiveRecursively(true);
 		}

@@ -80,6 +80,17 @@ public class GameManager : MonoBehaviour
 
     Renderer telescopeStaticRef;
 
+    /// <summary>
+    /// Found at Start, while the photo screen is on: its back button turns the screen's root off,
+    /// and Find does not see what is off.
+    /// </summary>
+    EndGameManager endGameManager;
+
+    /// <summary>
+    /// The sprites and mucus drawn when End was entered, drawn again when going back from End.
+    /// </summary>
+    List<Renderer> drawnBeforeEnd = new List<Renderer>();
+
 	void OnEnable ()
 	{
 		SpineCharacter.Skeleton.state.End += SpineCharacter_state_End;
@@ -109,6 +120,7 @@ public class GameManager : MonoBehaviour
     void Start() {
 
 		mucuParent = GameObject.Find("BoyMucus").transform;
+		endGameManager = GameObject.Find("EndGameManager").GetComponent<EndGameManager>();
 
         SpineCharacter.ChangeSkin(SelectedCharacter);
         ChangeCharacterHand(SelectedCharacter, "A");
@@ -203,8 +215,16 @@ public class GameManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Undoes GotoTelescopeState: the stage's back arrow, the eyes and the faded objects come back,
+    /// and the telescope takes no taps until the mode is chosen again.
+    /// </summary>
     public void ResetCharFromTelescope()
     {
+        ButtonBackwardArrow.SetActive(sceneState > 0);
+        GameObject.Find("TelescopeTool").collider.enabled = false;
+        GameObject.Find("EyesCollider").collider.enabled = true;
+        FadeObjects(false);
     }
 
     public void ShowMucus()
@@ -251,10 +271,14 @@ public class GameManager : MonoBehaviour
                 sceneState = 3;
                 GotoEndState();
                 // Entering End hides every tk2d sprite under this object. It then re-shows all
-                // tracked mucus and the hand A with mucus part 0 for the final picture.
+                // tracked mucus and the hand A with mucus part 0 for the final picture. What was
+                // drawn is remembered for the way back.
+                drawnBeforeEnd = allActiveMucus.FindAll(r => r.enabled);
                 tk2dBaseSprite[] components = GetComponentsInChildren<tk2dBaseSprite>();
                 for (int i = 0; i < components.Length; i++)
                 {
+                    if (components[i].renderer.enabled)
+                        drawnBeforeEnd.Add(components[i].renderer);
                     components[i].renderer.enabled = false;
 
                 }
@@ -301,9 +325,16 @@ public class GameManager : MonoBehaviour
                 break;
             case 3:
                 sceneState = 2;
-				// Going back from End only restores cameras and tools. The sprites hidden on
-				// entering End are not re-enabled here.
+				// Going back from End restores cameras and tools, the SecondTools part and hand B,
+				// and draws again what was drawn on entering End.
 				ReturnFromEndState ();
+                MucusParts[0].SetActive(false);
+                MucusParts[2].SetActive(true);
+                ChangeCharacterHand(SelectedCharacter, "B");
+                for (int i = 0; i < allActiveMucus.Count; i++)
+                    allActiveMucus[i].enabled = false;
+                for (int i = 0; i < drawnBeforeEnd.Count; i++)
+                    drawnBeforeEnd[i].enabled = true;
                 break;
         }
     }
@@ -470,20 +501,29 @@ public class GameManager : MonoBehaviour
             TelescopeTool.renderer.enabled = true;
         }
 
-        // Fades out every child of ObjectsToFade and disables its collider so hidden objects
-        // cannot be tapped.
+        FadeObjects(true);
+    }
+
+    /// <summary>
+    /// Fades out every child of ObjectsToFade and disables its collider so hidden objects cannot
+    /// be tapped, or fades them back in with their colliders on.
+    /// </summary>
+    void FadeObjects(bool fadeOut)
+    {
         foreach (GameObject sprite in ObjectsToFade)
         {
             foreach (Transform child in sprite.transform.GetComponentsInChildren<Transform>())
             {
                 if (child.GetComponent<SimpleAlphaAnimation>() != null)
                 {
-                    child.GetComponent<SimpleAlphaAnimation>().FadeOut();
-
+                    if (fadeOut)
+                        child.GetComponent<SimpleAlphaAnimation>().FadeOut();
+                    else
+                        child.GetComponent<SimpleAlphaAnimation>().FadeIn();
                 }
                 if (child.renderer != null && child.renderer.collider != null)
                 {
-                    child.renderer.collider.enabled = false;
+                    child.renderer.collider.enabled = !fadeOut;
                 }
             }
 
@@ -498,7 +538,10 @@ public class GameManager : MonoBehaviour
 		cameraLast.gameObject.SetActive(false);
 
 		ToolManager.Instance.SetToolsColliderEnabled (true);
-		GameObject.Find ("EndGameManager").GetComponent<EndGameManager> ().enabled = false;
+		// The photo screen's back button may have turned its root off; the treatment stages keep
+		// it on, behind its camera.
+		endGameManager.enabled = false;
+		endGameManager.transform.root.gameObject.SetActive(true);
 		GameObject.Find ("picManager").GetComponent<picManager> ().enabled = false;
 
 		EasyTouch.SetCamera(cameraMain);

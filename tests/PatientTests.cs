@@ -83,6 +83,45 @@ public class PatientTests : PatientTest
 		Assert.True(Active("MucusStart") && !Game.ButtonBackwardArrow.activeInHierarchy);
 	}
 
+	void ToEnd()
+	{
+		Do("tap ArrowForward");
+		Do("tap ArrowForward");
+		Engine.Run(2);
+		Do("tap ArrowForward");
+	}
+
+	[Fact]
+	public void BackFromEndGivesBackTheSecondToolsStageAsItWas()
+	{
+		ToEnd();
+		Do("key Escape");
+		Engine.Run(0.5f);
+		Assert.True(Active("MucusSecondTools") && Active("MovingTools") && !Active("MucusStart"));
+		Assert.Equal("Cat-hand-B", SpriteOf("CharacterHand"));
+		Assert.True(Engine.FindAny("tool7").renderer.enabled && !Engine.FindAny("LazerEffect").renderer.enabled);
+		Do("key Escape");
+		Engine.Run(0.5f);
+		Do("key Escape");
+		Engine.Run(0.5f);
+		Assert.Equal(GameManager.CurrentState.Start, Game.SceneState);
+		Assert.DoesNotContain("error:", Output);
+		Assert.DoesNotContain("[dialog]", Output);
+	}
+
+	[Fact]
+	public void AfterThePhotoScreensBackButtonTheArrowsWorkAndForwardOpensItAgain()
+	{
+		ToEnd();
+		Do("tap BackNavigateButton");
+		Assert.False(Active("PhotoScreen"));
+		Do("tap ArrowBackward");
+		Do("tap ArrowForward");
+		Assert.Equal(GameManager.CurrentState.End, Game.SceneState);
+		Assert.True(Active("PhotoScreen") && Find<EndGameManager>("EndGameManager").enabled);
+		Assert.DoesNotContain("error:", Output);
+	}
+
 	[Fact]
 	public void BackKeyGoesOneStageBackAndLeavesFromTheStart()
 	{
