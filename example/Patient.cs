@@ -30,8 +30,11 @@ namespace Example
 			cameraLast.gameObject.SetActive(false);
 			var cameraRender = Add<Camera>(Obj("CameraRenderScene", 512, 384, -100));
 			var gui = Scenes.GuiCamera();
+			// Each camera sees its own part of the scene: CameraLast the photo screen, the others the rest.
+			cameraLast.cullingMask = 1 << Photo.Layer | 1 << Photo.HelpLayer;
+			cameraMain.cullingMask = cameraRender.cullingMask = gui.cullingMask = ~cameraLast.cullingMask;
 			var guiCamera = Add<tk2dCamera>(gui.gameObject);
-			Add<EasyTouch>(Obj("EasyTouch"), e => e.pickableLayers3D = ~(1 << Teeth.GalleryLayer));
+			Add<EasyTouch>(Obj("EasyTouch"), e => e.pickableLayers3D = ~(1 << Teeth.GalleryLayer | 1 << Photo.HelpLayer));
 			Stores.Shared(gui);
 			var toolsStore = Stores.ItemStore("ToolsStore", gui, false, new[] { "tool_raspador" }, new[] { 150f });
 

@@ -1,6 +1,7 @@
 // The photo screen of the patient scene (its End stage), under its own root "PhotoScreen": the
 // EndGameManager's buttons, sticker menu and prefabs (a sticker, a text sticker), two DragObjects
-// stickers and the trash, the Facebook popup, and the picManager's picker with its help prompt.
+// stickers and the trash, the Facebook popup, and the picManager's picker with its help prompt;
+// all of it on layers that only its camera, CameraLast, sees.
 using UnityEngine;
 using static Example.Build;
 
@@ -8,6 +9,9 @@ namespace Example
 {
 	public static class Photo
 	{
+		/// <summary>The photo screen's layers, which only CameraLast sees: the screen, and its help's buttons, which gestures do not pick.</summary>
+		public const int Layer = 11, HelpLayer = 12;
+
 		/// <summary>The picker's sticker prefabs: eight-character names, and one of nine.</summary>
 		public static readonly string[] Stickers =
 		{
@@ -59,12 +63,18 @@ namespace Example
 			var pic = Add<picManager>(Obj("picManager", 512, 384, -20, root), p => p.enabled = false);
 			pic.stick = Button("stick", ui, 170, 620, pic.gameObject, "showStickers");
 			pic.input = Button("input", ui, 170, 540, pic.gameObject, "showText");
-			pic.okHelp1 = Button("okHelp1", ui, 450, 600, pic.gameObject, "okHelp");
-			pic.noHelp1 = Button("noHelp1", ui, 570, 600, pic.gameObject, "noHelp");
-			pic.okHelp1.GetComponent<tk2dButton>().enabled = pic.noHelp1.GetComponent<tk2dButton>().enabled = false;
 			pic.help1 = Obj("help1", 512, 660, -45, root);
 			Sprite(pic.help1, "help");
 			pic.help1.renderer.enabled = false;
+			GameObject helpButton(string name, float x, string message)
+			{
+				var g = Obj(name, x, 600, -46, pic.help1);
+				Box(g, 70, 70);
+				Example.Build.Button(g, pic.gameObject, message).enabled = false;
+				return g;
+			}
+			pic.okHelp1 = helpButton("okHelp1", 450, "okHelp");
+			pic.noHelp1 = helpButton("noHelp1", 570, "noHelp");
 			var background = Obj("Background1", 512, 384, -44, root);
 			Sprite(background, "picker_background");
 			background.renderer.enabled = false;
@@ -80,7 +90,7 @@ namespace Example
 					Sprite(g, name);
 					Box(g, 100, 100);
 					Add<Photo1>(g);
-					return g;
+					return OnLayer(g);
 				});
 				var button = Obj(name.Length == 9 ? name.Substring(0, 7) : name.Substring(0, 8), 300 + (i % 6) * 85, 450 - (i / 6) * 85, -46, root);
 				Sprite(button, name);
@@ -95,7 +105,7 @@ namespace Example
 				Add<tk2dTextMesh>(g, t => t.text = "Get well soon!");
 				Box(g, 200, 40);
 				Add<Photo1>(g);
-				return g;
+				return OnLayer(g);
 			});
 			pic.stickPlace = Obj("stickPlace", 600, 300, -25, root).transform;
 			pic.textPlace = Obj("textPlace", 600, 200, -25, root).transform;
@@ -112,6 +122,17 @@ namespace Example
 				e.ObjectsToActiveWhenBackNavigate = new[] { Engine.FindAny("ArrowBackward") };
 				Set(e, "popUpGameObject", popUp);
 			});
+			OnLayer(root);
+			// The help's buttons are drawn with the help's picture.
+			pic.okHelp1.layer = pic.noHelp1.layer = HelpLayer;
+		}
+
+		/// <summary>Puts an object and everything under it on the photo screen's layer.</summary>
+		static GameObject OnLayer(GameObject g)
+		{
+			g.layer = Layer;
+			foreach (Transform child in g.transform) OnLayer(child.gameObject);
+			return g;
 		}
 
 		/// <summary>A sticker's delete and rotate handles, hidden until it is selected.</summary>
@@ -160,7 +181,7 @@ namespace Example
 				var drag = Add<StickerDrag>(sprite, d => { d.container = container; d.deleteButton = delete; d.rotateButton = rotate; });
 				rotate.GetComponent<StickerRotateScript>().sd = drag;
 				Add<StickerContainer>(container, c => { c.sticker = tk2d; c.deleteButton = delete; c.rotateButton = rotate; });
-				return container;
+				return OnLayer(container);
 			});
 		}
 
@@ -181,7 +202,7 @@ namespace Example
 				var drag = Add<TextStickerDrag>(input, d => { d.container = container; d.deleteButton = delete; d.rotateButton = rotate; d.inputText = input; });
 				Add<StickerRotateScript>(rotate, r => { r.sticker = input; r.tsd = drag; });
 				Add<StickerContainer>(container, c => { c.textInput = textInput; c.deleteButton = delete; c.rotateButton = rotate; c.isText = true; });
-				return container;
+				return OnLayer(container);
 			});
 		}
 	}

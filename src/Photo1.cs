@@ -75,6 +75,9 @@ public class Photo1 : MonoBehaviour {
 	void On_TouchUp( Gesture gesture){
 		if ( gesture.pickObject == gameObject )
 		{
+			// Gives back the shared drag slot, so another photo can be dragged, pinched and twisted.
+			picManager.uniqueDrag = 0;
+			canDrag = false;
 		}
 	}
 	//==================================================================

@@ -171,6 +171,25 @@ public class PatientTests : PatientTest
 	}
 
 	[Fact]
+	public void LeavingTheTelescopeGivesBackTheTreatmentViewAndItCanBeUsedAgain()
+	{
+		Do("tap ArrowForward");
+		for (int i = 0; i < 2; i++)
+		{
+			Do("tap TelescopeModeButton");
+			Engine.Run(1.5f);
+			Do("tap TelescopeTool");
+			Engine.Run(2);
+			Assert.False(Active("CameraMain"));
+			Do("tap TelescopeExit");
+			Engine.Run(1.5f);
+			Assert.True(Engine.FindAny("EyesCollider").collider.enabled && Engine.FindAny("FadeLeft").collider.enabled);
+			Assert.Equal(1f, Find<tk2dBaseSprite>("FadeLeft").color.a, 3);
+			Assert.True(Game.ButtonBackwardArrow.activeSelf && !Engine.FindAny("TelescopeTool").collider.enabled);
+		}
+	}
+
+	[Fact]
 	public void HomeLoadsTheMenuAndExitShowsTheExitAd()
 	{
 		Do("tap ButtonExit");

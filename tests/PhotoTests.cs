@@ -215,7 +215,7 @@ public class PhotoTests : PatientTest
 	}
 
 	[Fact]
-	public void PhotosDragOneAtATimePinchWithinLimitsAndTwist()
+	public void EachPhotoDragsPinchesWithinLimitsAndTwistsOnItsOwn()
 	{
 		PhotoScreen();
 		Do("tap input");
@@ -229,11 +229,36 @@ public class PhotoTests : PatientTest
 		DragBy(photo, new Vector2(-50, 0));
 		Assert.Equal(700, photo.transform.position.x, 0);
 		Do("pinch photoText(Clone)1 600");
-		Assert.Equal(1f, text.transform.localScale.x);
+		Assert.True(text.transform.localScale.x > 1f);
+		Assert.Equal(1f, photo.transform.localScale.x);
 
 		for (int i = 0; i < 8; i++) Do("pinch stickr00(Clone)1 600");
 		Assert.InRange(photo.transform.localScale.x, 2f, 3f);
 		Do("twist stickr00(Clone)1 45");
 		Assert.InRange(photo.transform.localEulerAngles.z, 10f, 45f);
+		Assert.Equal(0f, text.transform.localEulerAngles.z);
+
+		Do("tap GoHomeButton");
+		PhotoScreen();
+		Do("tap input");
+		Do("twist photoText(Clone)1 45");
+		Assert.InRange(Engine.FindAny("photoText(Clone)1").transform.localEulerAngles.z, 10f, 45f);
+	}
+
+	[Fact]
+	public void OnlyWhatACameraThatIsOnSeesTakesTaps()
+	{
+		Patient();
+		Do("tap SaveButton");
+		Do("tap StickersButton");
+		Assert.DoesNotContain("[alert]", Output);
+		Assert.False(Active("StickersParent"));
+
+		for (int i = 0; i < 3; i++) Do("tap ArrowForward");
+		var sticker = Place("heart");
+		DragBy(sticker.sticker.gameObject, new Vector2(30, 280));
+		Do("tap DeleteStickerButton");
+		Engine.Step();
+		Assert.True(sticker == null);
 	}
 }

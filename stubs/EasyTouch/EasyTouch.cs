@@ -1,6 +1,6 @@
 // Stand-in for EasyTouch (EasyTouch, Gesture, EasyButton): an EasyTouch component in the scene
 // turns the host's pointer (two fingers at most) into the static gesture events the scripts
-// subscribe to; pickObject is the object under the first finger.
+// subscribe to; pickObject is the object under the first finger, through the camera given to SetCamera.
 using System;
 using UnityEngine;
 
@@ -67,7 +67,7 @@ public class EasyTouch : MonoBehaviour
 	void StartTouch(Vector2 at)
 	{
 		start = last = at; startTime = Time.time; dragging = false; consumed = false;
-		picked = Physics.PickObject(at, pickableLayers3D);
+		picked = Pick(at);
 		Raise(On_TouchStart, at, picked);
 	}
 	void Move(Vector2 at)
@@ -85,7 +85,7 @@ public class EasyTouch : MonoBehaviour
 	{
 		twoFingers = true; pinching = twisting = false; consumed = true;
 		startTime = Time.time;
-		if (!dragging) picked = Physics.PickObject(at, pickableLayers3D);
+		if (!dragging) picked = Pick(at);
 		last = at; lastSecond = at2;
 	}
 	void TwoFingerMove(Vector2 at, Vector2 at2)
@@ -111,6 +111,8 @@ public class EasyTouch : MonoBehaviour
 			else lastTwoFingerTap = Time.time;
 		}
 	}
+	/// <summary>The object under the point on a pickable layer that the camera given to SetCamera sees.</summary>
+	GameObject Pick(Vector2 at) { return Physics.PickObject(at, pickableLayers3D & (pickCamera != null ? pickCamera.cullingMask : -1)); }
 	/// <summary>The counter-clockwise turn, in degrees, of the line between the two fingers.</summary>
 	static float Angle(Vector2 a0, Vector2 b0, Vector2 a1, Vector2 b1)
 	{

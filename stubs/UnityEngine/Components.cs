@@ -134,6 +134,8 @@ namespace UnityEngine
 				return all.FirstOrDefault(c => c.tag == "MainCamera") ?? all.FirstOrDefault();
 			}
 		}
+		/// <summary>The layers it sees, set by the scene builders: only what a camera that is on sees can be picked.</summary>
+		public int cullingMask = -1;
 		/// <summary>One screen pixel is one world unit: x and y are kept, z is the caller's.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 	}

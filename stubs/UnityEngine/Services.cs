@@ -182,9 +182,10 @@ namespace UnityEngine
 			return hit != null ? hit.gameObject : null;
 		}
 
-		/// <summary>The nearest (smallest z) enabled collider of a live object on a layer of the mask whose box holds the point in x and y.</summary>
+		/// <summary>The nearest (smallest z) enabled collider of a live object on a layer of the mask, and seen by a camera that is on, whose box holds the point in x and y.</summary>
 		internal static Collider Pick(Vector2 p, int layerMask = -1)
 		{
+			layerMask &= ((Camera[])Object.FindObjectsOfType(typeof(Camera))).Where(c => c.enabled).Aggregate(0, (seen, c) => seen | c.cullingMask);
 			return ((Collider[])Object.FindObjectsOfType(typeof(Collider)))
 				.Where(c => { Bounds b = c.bounds; return c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y; })
 				.OrderBy(c => c.transform.position.z).FirstOrDefault();
