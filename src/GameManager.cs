@@ -556,7 +556,7 @@ public class GameManager : MonoBehaviour
         cameraLast.gameObject.SetActive(true);
         StarsParticles.Play();
 
-		GameObject.Find ("EndGameManager").GetComponent<EndGameManager> ().enabled = true;
+		endGameManager.enabled = true;
 		GameObject.Find("picManager").GetComponent<picManager>().enabled = true;
 		// Tool colliders are off in End so tools cannot be picked up behind the photo view.
 		ToolManager.Instance.SetToolsColliderEnabled (false);
