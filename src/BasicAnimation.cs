@@ -92,7 +92,10 @@ public class BasicAnimation : MonoBehaviour
 
 	void Update () {
 		for(int a=0;a<allAnimations.Count;a++){
-			allAnimations[a].Update();
+			DataAnim anim = allAnimations[a];
+			anim.Update();
+			// A finished animation removes itself; the next one has moved into its place.
+			if(a < allAnimations.Count && allAnimations[a] != anim) a--;
 		}
 	}
 

@@ -141,11 +141,12 @@ public class CrossAdsManager : MonoBehaviour
 	IEnumerator GetImages(List<Dictionary<string, string>> _adDictionary){
 		
 		adCurrentData = 0;
+		gameDataList.Clear();
 		while (adCurrentData < _adDictionary.Count) {
 			Debug.Log(adCurrentData);
 			
 			// One failed image stops the rest and resets to Idle, but games already added stay in
-			// the list.
+			// the list until the next download starts it afresh.
 			state = JsonState.GettingData;
 			float elapsedTime = 0f;
 			WWW url = new WWW(_adDictionary[adCurrentData]["Pic"]);

@@ -50,12 +50,16 @@ public class DayliPresentsStoreManager : StoreManager {
 		}
 		int initialDay = PlayerPrefs.GetInt(INITIAL_DAY,currentDay);
 		int dayDifference = currentDay - initialDay;
+		// A first launch late last year: the days of that year are added, so day 364 then day 2 of
+		// a year after a 365-day one gives 3.
+		if(dayDifference < 0){
+			dayDifference += DateTime.IsLeapYear(DateTime.Today.Year - 1) ? 366 : 365;
+		}
 		if(!PlayerPrefs.HasKey(CURRENT_DAY+ dayDifference)){
 			PlayerPrefs.SetInt(CURRENT_DAY+ dayDifference,0);
 		}
 		int isPresentOpen = PlayerPrefs.GetInt(CURRENT_DAY+  dayDifference,0);
-		// A negative offset or one past the last present ends setup here, with no present and no
-		// store shown.
+		// An offset past the last present ends setup here, with no present and no store shown.
 		if(dayDifference > allPresents.Length -1 || dayDifference < 0){
 			return;
 		}
@@ -92,11 +96,11 @@ public class DayliPresentsStoreManager : StoreManager {
 	void Update () {
 		if(Input.GetMouseButtonDown(0)){
 			RaycastHit2D r = Physics2D.Raycast(cameraStore.ScreenToWorldPoint(Input.mousePosition),Vector2.zero,100,layerStoreItems);
-			// A tap outside the store item layer closes this store and reopens the previous one on
-			// backStack.
+			// A tap outside the store item layer closes this store and, if it was shown, reopens the
+			// previous one on backStack.
 			if(r.collider == null){
 				Hide();
-				if(StoreManager.backStack.Count > 0){
+				if(storeObj.activeSelf && StoreManager.backStack.Count > 0){
 					StoreManager.backStack.Pop().Show();
 				}
 			}

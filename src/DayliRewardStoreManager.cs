@@ -71,11 +71,11 @@ public class DayliRewardStoreManager : StoreManager
         if (Input.GetMouseButtonDown(0))
         {
             // A tap that hits nothing on the store-items layer counts as a tap outside the panel:
-            // close it and bring back the panel that was hidden beneath it, if any.
+            // close it and, if it was shown, bring back the panel that was hidden beneath it.
             if (Physics2D.Raycast(cameraStore.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, 100, this.layerStoreItems).collider == null)
             {
                 Hide();
-                if (StoreManager.backStack.Count > 0)
+                if (storeObj.activeSelf && StoreManager.backStack.Count > 0)
                 {
                     StoreManager.backStack.Pop().Show();
                 }

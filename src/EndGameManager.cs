@@ -235,6 +235,7 @@ public class EndGameManager : MonoBehaviour {
 		}
 		
 		byte[] imgBytes = printScreenTexture.EncodeToPNG();
+		Destroy(printScreenTexture);
 		Guid id = Guid.NewGuid();
 		if(!Directory.Exists("/sdcard/dorraLin.com/")){
 			Directory.CreateDirectory("/sdcard/dorraLin.com/");

@@ -43,8 +43,11 @@ public class MenuManager : MonoBehaviour {
 		}
 		
 		// Instantiate must run before the Find below, which looks the clone up by its "(Clone)"
-		// suffix; renaming the prefab breaks that lookup.
-		Instantiate(StartAppPrefab);
+		// suffix; renaming the prefab breaks that lookup. The clone outlives the scene, so a
+		// return to the menu finds it and makes no second one.
+		if(!GameObject.Find("StartAppPrefab(Clone)")){
+			Instantiate(StartAppPrefab);
+		}
 		if (manageStartApp == null){
 			manageStartApp = GameObject.Find("StartAppPrefab(Clone)").GetComponent<ManageStartApp>();
 		}

@@ -51,6 +51,7 @@ public class SimpleAlphaAnimation : MonoBehaviour
 				                            tParam); 
 
 						if (Alpha == 0.0f) {
+								Fading ();
 								isFadingOut = false;
 								// Cleared after running so the same callback does not fire again
 								// on a later fade.
@@ -69,9 +70,10 @@ public class SimpleAlphaAnimation : MonoBehaviour
 				                            InitialAlpha,
 				                            tParam); 
 			
-						// Lerp clamps tParam at 1, so this test holds only once the result equals
-						// 1 exactly.
-						if (Alpha == 1.0f) {
+						// Lerp clamps tParam at 1, so this test holds once the result equals
+						// InitialAlpha exactly.
+						if (Alpha == InitialAlpha) {
+								Fading ();
 								isFadingIn = false;
 								if (callback != null) {
 										callback.Invoke (this.gameObject);

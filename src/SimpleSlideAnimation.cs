@@ -66,8 +66,9 @@ public class SimpleSlideAnimation : MonoBehaviour
 				case AnimationType.Loop_Linear:
 						// directionTarget is the whole offset from the start, so a linear slide
 						// takes about 1/Speed seconds whatever its length. A 4-unit offset at
-						// Speed 2 moves 8 units per second for half a second.
-						transformPos += directionTarget * Time.deltaTime * Speed;
+						// Speed 2 moves 8 units per second for half a second. The last step stops on
+						// the target instead of passing it, so the stop test below is met.
+						transformPos = Vector3.MoveTowards (transformPos, targetPos, directionTarget.magnitude * Time.deltaTime * Speed);
 						break;
 				}
                

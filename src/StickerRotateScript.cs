@@ -141,7 +141,7 @@ public class StickerRotateScript : MonoBehaviour {
         // The fixed offsets match the handle's resting angle relative to the sticker: 45 degrees
         // for image stickers, 70 for text ones.
         newAngle -= 45;
-        if (tsd != null) {
+        if (sd == null && tsd != null) {
             newAngle -= 25;
         }
         // Only one wrap is applied; an angle below -360 stays negative, which eulerAngles still

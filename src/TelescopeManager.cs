@@ -53,7 +53,7 @@ public class TelescopeManager : MonoBehaviour
 
 		// if the distance between lens and target, is equals or less to the stop sensitivity,
 		// the lens will stop.
-		if(Vector3.Distance(transform.localPosition,targetPos) <= SensitivityToStop)
+		if(Vector3.Distance(Mask.transform.position,targetPos) <= SensitivityToStop)
 			this.Stop();
 	}
 

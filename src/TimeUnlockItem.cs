@@ -89,9 +89,9 @@ public class TimerUnlockItem : MonoBehaviour
 		DateTime dateTime = Convert.ToDateTime(sDate);
 		TimeSpan time = dateTime - DateTime.Now;
 		
-		// TimeSpan text looks like "01:02:03.4567890" or "-00:00:05.1230000", and cutting at '.'
-		// drops the fraction.
-		result = time.ToString().Split('.')[0];
+		// Written as "01:02:03" or "-00:00:05", whole days counted in the hours: a day and an
+		// hour left gives "25:00:00".
+		result = (time < TimeSpan.Zero ? "-" : "") + ((int)time.Duration().TotalHours).ToString("00") + time.Duration().ToString(@"\:mm\:ss");
 		// Letters become indices into the h:m:s parts: "h:m:s" becomes "0:1:2" and "m:s" becomes
 		// "1:2", so 01:02:03 formatted as "m:s" gives "02:03".
 		timerFormat = timerFormat.Replace("h", "0");
@@ -169,7 +169,7 @@ public class TimerUnlockItem : MonoBehaviour
 			// Entries whose callback is null are dropped during the tick.
 			if(callbacks[i].callback == null)
 			{
-				callbacks.RemoveAt(i);
+				callbacks.RemoveAt(i--);
 				continue;
 			}
 

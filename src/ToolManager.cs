@@ -177,6 +177,8 @@ public class ToolManager : MonoBehaviour
 	}
 
 	private void Tool1BarAction(tk2dUIItem sender) {
+		// Taken once, as the lantern is, so a second tap doesn't count as the lantern's turn.
+		sender.collider.enabled = false;
 		tool1Scale.ScaleToDesiredPos();
 		tool1Tip.FadeOut();
 		tool2Lantern.SlideToDesiredPos();

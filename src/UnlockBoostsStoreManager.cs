@@ -25,10 +25,10 @@ public class UnlockBoostsStoreManager : StoreManager
                 Physics2D.Raycast(
                 cameraStore.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, 100, this.layerStoreItems).collider == null)
             {
-                // A tap outside the store-items layer closes the panel and reopens whatever is on
-                // top of the back stack.
+                // A tap outside the store-items layer closes the panel and, if it was shown,
+                // reopens whatever is on top of the back stack.
                 Hide();
-                if (StoreManager.backStack.Count > 0)
+                if (storeObj.activeSelf && StoreManager.backStack.Count > 0)
                 {
                     StoreManager.backStack.Pop().Show();
                 }

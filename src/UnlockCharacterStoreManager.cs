@@ -70,7 +70,8 @@ public class UnlockCharacterStoreManager : StoreManager
                 cameraStore.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, 500, this.layerStoreItems).collider == null)
             {
                 Hide();
-                if (StoreManager.backStack.Count > 0)
+                // Only a panel that was shown gives back the one beneath it.
+                if (storeObj.activeSelf && StoreManager.backStack.Count > 0)
                 {
                     StoreManager.backStack.Pop().Show();
                 }

@@ -25,6 +25,10 @@ public class AdTests : GameTest
 		Ads.ManagedInitAds();
 		Assert.Equal(1, Count("[ads] StartApp init"));
 		Assert.Equal(2, Count("[ads] Vungle init"));
+
+		Do("load 2_Select_Character");
+		Do("load 1_Main_Menu");
+		Assert.Single(Object.FindObjectsOfType(typeof(ManageStartApp)));
 	}
 
 	[Fact]

@@ -66,6 +66,18 @@ public class AnimationTests : GameTest
 	}
 
 	[Fact]
+	public void LinearSlideStopsOnItsPositionWhenTheStepsDoNotDivideTheWay()
+	{
+		var s = Made("linear").AddComponent<SimpleSlideAnimation>();
+		s.DesiredPosition = new Vector3(100, 0, 0); s.Speed = 7; s.Type = AnimationType.Default_Linear;
+		int calls = 0;
+		s.SlideToDesiredPos(() => calls++);
+		Engine.Run(1);
+		Assert.Equal(1, calls);
+		Assert.Equal(100f, s.transform.position.x, 3);
+	}
+
+	[Fact]
 	public void LoopSlideStartsAgainFromItsInitialPosition()
 	{
 		var s = Made("loop").AddComponent<SimpleSlideAnimation>();
@@ -98,6 +110,11 @@ public class AnimationTests : GameTest
 		tint.FadeOut();
 		Engine.Run(0.5f);
 		Assert.InRange(g.renderer.material.GetColor("_TintColor").a, 0.2f, 0.3f);
+		tint.ResetAlpha(0.5f);
+		tint.FadeIn(x => calls++);
+		Engine.Run(1.5f);
+		Assert.Equal(2, calls);
+		Assert.Equal(0.5f, g.renderer.material.GetColor("_TintColor").a, 3);
 	}
 
 	[Fact]

@@ -63,10 +63,12 @@ public class CharacterStoreTests : GameTest
 		Assert.False(Engine.FindAny("KoalaLock").activeSelf);
 	}
 
-	[Fact]
-	public void ACountdownThatRanOutWhileClosedUnlocksAtTheNextStart()
+	[Theory]
+	[InlineData(0, -5)]
+	[InlineData(-30, 0)]
+	public void ACountdownThatRanOutWhileClosedUnlocksAtTheNextStart(int hours, int seconds)
 	{
-		TimerUnlockItem.Instance.SetItemToUnlock("char_panda", 0, 0, -5);
+		TimerUnlockItem.Instance.SetItemToUnlock("char_panda", hours, 0, seconds);
 		Do("load 2_Select_Character");
 		Engine.Run(1.5f);
 		Assert.Equal(1, PlayerPrefs.GetInt("char_panda", 0));
@@ -93,6 +95,8 @@ public class CharacterStoreTests : GameTest
 		Assert.False(timers.HasItemBeenUnlocked("never"));
 		timers.SetItemToUnlock("past", 0, 0, -1);
 		Assert.True(timers.HasItemBeenUnlocked("past"));
+		timers.SetItemToUnlock("tomorrow", 25);
+		Assert.Matches("^(24:59:59|25:00:00)$", timers.GetTimerToUnlockItem("tomorrow", "h:m:s", "none"));
 		PlayerPrefs.SetInt("bought", 1);
 		Assert.Equal("00:00:00", timers.GetTimerToUnlockItem("bought", "m:s", "none"));
 		Assert.True(timers.HasItemBeenUnlocked("bought"));

@@ -244,6 +244,7 @@ public class ToolTests : PatientTest
 	{
 		Patient();
 		Do("tap Tool1Bar");
+		Do("tap Tool1Bar");
 		Engine.Run(2);
 		Assert.Equal(1.3f, Engine.FindAny("Tool1").transform.localScale.x, 1);
 		Assert.True(Find<tk2dBaseSprite>("Tool1Tip").color.a < 0.1f);
