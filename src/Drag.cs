@@ -255,9 +255,6 @@ public class Drag : MonoBehaviour
 				checkAnim = true;
 			}
 			
-			//easytouch
-			float angle = gesture.GetSwipeOrDragAngle();
-			
 			if (IsJoystick)
 			{
 				// The axis with the larger displacement from the resting centre picks one of four

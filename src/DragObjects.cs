@@ -128,7 +128,6 @@ public class DragObjects : MonoBehaviour
         }
     
         if(normalObject!=null){
-            Vector3 objPos = this.transform.position;
             Bounds boundsLocal = normalObject.CurrentSprite.GetBounds();
             
             // Delete goes to the top-left corner and rotate to the bottom-right, scaled with the
@@ -136,8 +135,6 @@ public class DragObjects : MonoBehaviour
             deleteButton.transform.localPosition = new Vector3(-boundsLocal.extents.x * normalObject.scale.x, boundsLocal.extents.y * normalObject.scale.y, initialZIndexDeleteButton);
             rotateButton.transform.localPosition = new Vector3(boundsLocal.extents.x * normalObject.scale.x, -boundsLocal.extents.y * normalObject.scale.y, initialZIndexRotateButton);
         }else if(textObject!=null){
-            Vector3 objPos = this.transform.position;
-            MeshRenderer meshRenderer = textObject.inputLabel.GetComponent<MeshRenderer>();
             // Text bounds come from the current string, so buttons follow edits to the label.
             Bounds boundsLocal = textObject.inputLabel.GetEstimatedMeshBoundsForString(textObject.inputLabel.text);
             

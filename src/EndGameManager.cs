@@ -353,8 +353,7 @@ public class EndGameManager : MonoBehaviour {
 	public void LoginToFacebook () {
 		FacebookAndroid.init( true );
 
-		bool isSessionValid = false;
-		isSessionValid = FacebookAndroid.isSessionValid();
+		bool isSessionValid = FacebookAndroid.isSessionValid();
 		if(isSessionValid == false){
 			Login();
 		}else{

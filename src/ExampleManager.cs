@@ -94,14 +94,13 @@ public class ExampleManager : MonoBehaviour {
 		
 		var collider = GameObject.Find ("Ad").transform.collider;
 		
-		var status = isOn;
-		GameObject.Find ("mask1").transform.renderer.enabled = status;
-		GameObject.Find ("mask1").transform.collider.enabled = status;
-		GameObject.Find ("closeAd").transform.renderer.enabled = status;
-		GameObject.Find ("closeAd").transform.collider.enabled = status;
-		GameObject.Find ("Ad").transform.renderer.enabled = status;
+		GameObject.Find ("mask1").transform.renderer.enabled = isOn;
+		GameObject.Find ("mask1").transform.collider.enabled = isOn;
+		GameObject.Find ("closeAd").transform.renderer.enabled = isOn;
+		GameObject.Find ("closeAd").transform.collider.enabled = isOn;
+		GameObject.Find ("Ad").transform.renderer.enabled = isOn;
 		
-		collider.enabled = status;
+		collider.enabled = isOn;
 
 	}
 	

@@ -87,7 +87,7 @@ public class MenuManager : MonoBehaviour {
 		StartCoroutine("InitJsonDelayed");
 		// Random.Range with ints excludes the upper bound, so the first delay is 4 to 9 whole
 		// seconds.
-		Invoke("PlayRandomAnimationInButtons", (float)Random.Range(4, 10));
+		Invoke("PlayRandomAnimationInButtons", Random.Range(4, 10));
 	}
 	
 	void Update(){
@@ -117,7 +117,7 @@ public class MenuManager : MonoBehaviour {
 		
 		//Only repeat if scene is indeed main menu
 		if (currLevelName.Contains("Main_Menu")){
-			Invoke("PlayRandomAnimationInButtons", (float)Random.Range(4, 10));
+			Invoke("PlayRandomAnimationInButtons", Random.Range(4, 10));
 		}
 		
 		ButtonDorraLinTv.state.SetAnimation(0, "dorraLin_TV_btt", false);

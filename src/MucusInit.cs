@@ -280,7 +280,7 @@ public class MucusInit : MonoBehaviour {
 			// Range(1, 100) yields 1 to 99, so left has 49 chances and right 50.
 			int rand = Random.Range(1, 100);
 			
-			GameObject tele = null;
+			GameObject tele;
 			
 			if (rand < 50){
 				tele = GameObject.Find("targetTelescope-left");

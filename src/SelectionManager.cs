@@ -38,7 +38,7 @@ public class SelectionManager : MonoBehaviour {
 			CharactersSkeleton[i].state.End += CharacterAnimationEnd;
 		}
 		
-		Invoke("PlayRandomCharsAnimation", (float)Random.Range(4, 10));
+		Invoke("PlayRandomCharsAnimation", Random.Range(4, 10));
     }
 
     void HandleReceiveSuccess(CrossAdsManager.GameData data){
@@ -125,12 +125,12 @@ public class SelectionManager : MonoBehaviour {
 		
 		//Only repeat if scene is indeed character selection
 		if (currLevelName.Contains("Select_Character")){
-			Invoke("PlayRandomCharsAnimation", (float)Random.Range(4, 10));
+			Invoke("PlayRandomCharsAnimation", Random.Range(4, 10));
 		}
 		
 		// Int Random.Range excludes the upper bound, so the index always stays within the array;
 		// an empty array would throw.
-		CharactersSkeleton[(int)(Random.Range(0, CharactersSkeleton.Length))].state.AddAnimation(0, "character swing_once randomly", false, 0);
+		CharactersSkeleton[Random.Range(0, CharactersSkeleton.Length)].state.AddAnimation(0, "character swing_once randomly", false, 0);
 	}
 	
 	void CharacterAnimationEnd(object sender, Spine.StartEndArgs e) {

@@ -98,7 +98,6 @@ public class StickerDrag : MonoBehaviour
 	
 		public void locateButtons ()
 		{
-				Vector3 pos = transform.position;
 				Bounds b = sp.CurrentSprite.GetBounds ();
 				// Delete goes to the top-left corner and rotate to the bottom-right, using the
 				// sprite bounds times its scale. Both keep the delete button's z.

@@ -25,8 +25,7 @@ public class StoreButtonsManager : MonoBehaviour {
 			// filtered by the layer mask.
 			RaycastHit2D r = Physics2D.Raycast(cameraButtons.ScreenToWorldPoint(Input.mousePosition),Vector2.zero,100,layerMask);
 			if(r.collider != null){
-				StoreButton sb =r.collider.GetComponent<StoreButton>();
-				currentButton = sb;
+				currentButton = r.collider.GetComponent<StoreButton>();
 				if(currentButton != null){
 					currentButton.SendOnClick();	
 				}

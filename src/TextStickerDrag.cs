@@ -89,13 +89,9 @@ public class TextStickerDrag : MonoBehaviour {
 
     public void locateButtons() {
 
-        Vector3 currentPosition = transform.position;
-        Bounds boundLabel;
-        MeshRenderer meshlabel = txtinput.inputLabel.GetComponent<MeshRenderer>();
-
         // Buttons are placed from the estimated text bounds: delete on the left edge, rotate at
         // the bottom-right corner.
-        boundLabel = txtinput.inputLabel.GetEstimatedMeshBoundsForString(txtinput.inputLabel.text);
+        Bounds boundLabel = txtinput.inputLabel.GetEstimatedMeshBoundsForString(txtinput.inputLabel.text);
 
         deleteButton.transform.localPosition = new Vector3(-boundLabel.extents.x, 0f, deleteButton.transform.localPosition.z);
         rotateButton.transform.localPosition = new Vector3(boundLabel.extents.x, -boundLabel.extents.y, deleteButton.transform.localPosition.z);

@@ -10,10 +10,6 @@ public class ToolActionCutterNail : ToolAction
 		
 		base.DoAction(tool, mucu);
 		
-		
-		tk2dBaseSprite mucuSprite = mucu.GetComponent<tk2dBaseSprite>();
-		
-		
 		AudioManager.Instance.PlayCutterNailSound();
 	}
 	

@@ -12,8 +12,7 @@ public class ToolActionMedicalBandage : ToolAction
 		// The tool is locked in place while the bandage shows and the clock runs.
 		tool.transform.parent.GetComponent<Drag>().enabled = false;
 
-		var b = GameObject.Find ("medicalBandage");
-		b.GetComponent<SimpleAlphaAnimation>().FadeIn();
+		GameObject.Find ("medicalBandage").GetComponent<SimpleAlphaAnimation>().FadeIn();
 
 		GameObject.FindObjectOfType<ClockTimerAnimation>().PlayAnimation(delegate {
 			CompleteAction();

@@ -86,8 +86,7 @@ public class picManager : MonoBehaviour {
     void showStickers1()
     {
         pencilCount = 0;
-        GameObject BackgroundSchita = GameObject.Find("Background1");
-        BackgroundSchita.transform.renderer.enabled = true;
+        GameObject.Find("Background1").transform.renderer.enabled = true;
         GameObject.Find("ScrollableArea").GetComponent<tk2dUIScrollableArea>().enabled = true;
         for (int i = 0; i < stickers.Length; i++)
         {
@@ -155,8 +154,7 @@ public class picManager : MonoBehaviour {
             GameObject.Find(name).GetComponent<tk2dButton>().enabled = false;
         }
         GameObject.Find("ScrollableArea").GetComponent<tk2dUIScrollableArea>().enabled = false;
-        GameObject BackgroundSchita1 = GameObject.Find("Background1");
-        BackgroundSchita1.transform.renderer.enabled = false;
+        GameObject.Find("Background1").transform.renderer.enabled = false;
         stick.transform.renderer.enabled = true;
         stick.GetComponent<tk2dButton>().enabled = true;
         input.transform.renderer.enabled = true;

@@ -13,11 +13,6 @@ public class Gesture
 
 	/// <summary>One screen pixel is one world unit: the point at the given depth.</summary>
 	public Vector3 GetTouchToWordlPoint(float z, bool worldZ = false) { return new Vector3(position.x, position.y, z); }
-	/// <summary>The drag's direction from its start, in degrees.</summary>
-	public float GetSwipeOrDragAngle()
-	{
-		return Mathf.Atan2(position.y - startPosition.y, position.x - startPosition.x) * 180f / Mathf.PI;
-	}
 }
 
 public delegate void GestureHandler(Gesture gesture);
