@@ -259,7 +259,7 @@ public class Drag : MonoBehaviour
 			{
 				// The axis with the larger displacement from the resting centre picks one of four
 				// lens moves, and ties go to the vertical branch. For example, a shift of 0.3 left
-				// and 0.1 up gives xDistance 0.3 and yDistance -0.1, so MoveLens(2).
+				// and 0.1 up gives xDistance 0.3 and yDistance -0.1, so the lens moves Left.
 				float xDistance = initialPosition.x - transform.collider.bounds.center.x;
 				float yDistance = initialPosition.y - transform.collider.bounds.center.y;
 				
@@ -267,22 +267,22 @@ public class Drag : MonoBehaviour
 				{
 					if (xDistance > 0)
 					{
-						telescopeManager.MoveLens(2);
+						telescopeManager.MoveLens((int)TelescopeManager.LENS_DIRECTION.Left);
 					}
 					else
 					{
-						telescopeManager.MoveLens(3);
+						telescopeManager.MoveLens((int)TelescopeManager.LENS_DIRECTION.Right);
 					}
 				}
 				else
 				{
 					if (yDistance > 0)
 					{
-						telescopeManager.MoveLens(1);						
+						telescopeManager.MoveLens((int)TelescopeManager.LENS_DIRECTION.Down);						
 					}
 					else
 					{
-						telescopeManager.MoveLens(0);						
+						telescopeManager.MoveLens((int)TelescopeManager.LENS_DIRECTION.Up);						
 					}
 				}
 			}

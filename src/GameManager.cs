@@ -57,8 +57,7 @@ public class GameManager : MonoBehaviour
 
 
     /// <summary>
-    /// Holds 0 to 3. It is cast straight to CurrentState, so the enum order must match the NextPage
-    /// and PreviousPage cases.
+    /// Holds a CurrentState as an int; SceneState casts it back.
     /// </summary>
     int sceneState = 0;
     public CurrentState SceneState
@@ -221,7 +220,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void ResetCharFromTelescope()
     {
-        ButtonBackwardArrow.SetActive(sceneState > 0);
+        ButtonBackwardArrow.SetActive(sceneState > (int)CurrentState.Start);
         GameObject.Find("TelescopeTool").collider.enabled = false;
         GameObject.Find("EyesCollider").collider.enabled = true;
         FadeObjects(false);
@@ -250,8 +249,8 @@ public class GameManager : MonoBehaviour
 
         switch (sceneState)
         {
-            case 0:
-                sceneState = 1;
+            case (int)CurrentState.Start:
+                sceneState = (int)CurrentState.FirstTools;
                 ChangeCharacterHand(SelectedCharacter, "B");
                 GotoFirstToolsState();
                 // Mucus part 0 belongs to Start and part 1 to FirstTools. The back path must undo
@@ -259,16 +258,16 @@ public class GameManager : MonoBehaviour
                 MucusParts[0].SetActive(false);
                 MucusParts[1].SetActive(true);
                 break;
-            case 1:
-                sceneState = 2;
+            case (int)CurrentState.FirstTools:
+                sceneState = (int)CurrentState.SecondTools;
                 MucusParts[2].SetActive(true);
                 GotoSecondToolsState();
                 MucusParts[1].SetActive(false);
 
                 break;
-            case 2:
+            case (int)CurrentState.SecondTools:
                 MucusParts[2].SetActive(false);
-                sceneState = 3;
+                sceneState = (int)CurrentState.End;
                 GotoEndState();
                 // Entering End hides every tk2d sprite under this object. It then re-shows all
                 // tracked mucus and the hand A with mucus part 0 for the final picture. What was
@@ -306,25 +305,25 @@ public class GameManager : MonoBehaviour
 
         switch (sceneState)
         {
-            case 0: //A start state
+            case (int)CurrentState.Start: //A start state
                 // Back from the first stage leaves for the character select scene.
                 Application.LoadLevel("2_Select_Character");
                 break;
-            case 1:
-                sceneState = 0;
+            case (int)CurrentState.FirstTools:
+                sceneState = (int)CurrentState.Start;
                 ChangeCharacterHand(SelectedCharacter, "A");
                 ReturnToStartState();
                 MucusParts[1].SetActive(false);
                 MucusParts[0].SetActive(true);
                 break;
-            case 2:
-                sceneState = 1;
+            case (int)CurrentState.SecondTools:
+                sceneState = (int)CurrentState.FirstTools;
 				ReturnToFirstToolsState ();
                 MucusParts[2].SetActive(false);
                 MucusParts[1].SetActive(true);
                 break;
-            case 3:
-                sceneState = 2;
+            case (int)CurrentState.End:
+                sceneState = (int)CurrentState.SecondTools;
 				// Going back from End restores cameras and tools, the SecondTools part and hand B,
 				// and draws again what was drawn on entering End.
 				ReturnFromEndState ();
@@ -349,7 +348,7 @@ public class GameManager : MonoBehaviour
             Debug.Log(sceneState);
             // In the Start stage either arrow first slides the FirstTools items back to their
             // start positions.
-            if (sceneState == 0)
+            if (sceneState == (int)CurrentState.Start)
             {
                SimpleSlideAnimation[] animations = GameObject.Find("FirstTools").GetComponentsInChildren<SimpleSlideAnimation>();
                  for (int k = 0; k < animations.Length; k++)
@@ -371,7 +370,7 @@ public class GameManager : MonoBehaviour
         else if (sender.name == "ArrowForward")
         {
 
-            if(sceneState == 0)
+            if(sceneState == (int)CurrentState.Start)
             {
                 SimpleSlideAnimation[] animations = GameObject.Find("FirstTools").GetComponentsInChildren<SimpleSlideAnimation>();
                 for (int k = 0; k < animations.Length; k++)

@@ -32,16 +32,16 @@ public class TelescopeManager : MonoBehaviour
 		{
 		// Cases follow LENS_DIRECTION order: Up, Down, Left, Right. Target values are world
 		// coordinates of the lens limits.
-		case 0:
+		case (int)LENS_DIRECTION.Up:
 			targetPos = new Vector3(Mask.transform.position.x,900,Mask.transform.position.z);
 			break;
-		case 1:
+		case (int)LENS_DIRECTION.Down:
 			targetPos = new Vector3(Mask.transform.position.x,550,Mask.transform.position.z);
 			break;
-		case 2:
+		case (int)LENS_DIRECTION.Left:
 			targetPos = new Vector3(280,Mask.transform.position.y,Mask.transform.position.z);
 			break;
-		case 3:
+		case (int)LENS_DIRECTION.Right:
 			targetPos = new Vector3(710,Mask.transform.position.y,Mask.transform.position.z);
 			break;
 		}

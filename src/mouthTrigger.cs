@@ -12,7 +12,7 @@ public class mouthTrigger : MonoBehaviour {
     /// <summary>
     /// Starts at MAX_WATER_FRAMES, the empty mouth, matching the sprite set in Start.
     /// </summary>
-    private int waterCurrentFrame = 8;   
+    private int waterCurrentFrame = MAX_WATER_FRAMES;   
     private const string TOOL_EXPANDER = "tool1_";
     private const string TOOL_COTTON_TWEEZERS = "tool7_";
     private const string TOOL_ADD_WATER = "tool3_";
