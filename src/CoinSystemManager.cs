@@ -72,8 +72,8 @@ public class CoinSystemManager : MonoBehaviour {
 	}
 
 	public void SavePlayerInfo(){
-		foreach(PurchaseCoinType a in playerCoins.Keys){
-			PlayerPrefs.SetFloat(PREFIX_SAVE_PLAYER_COINS + a,playerCoins[a]);
+		foreach(PurchaseCoinType coinType in playerCoins.Keys){
+			PlayerPrefs.SetFloat(PREFIX_SAVE_PLAYER_COINS + coinType,playerCoins[coinType]);
 		}
 	}
 }

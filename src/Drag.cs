@@ -23,7 +23,7 @@ public class Drag : MonoBehaviour
 	private const string TOOL_PATCH = "tool3";
 	private const string TOOL_NAIL_FILE = "tool4";
 	private const string TOOL_TWEEZER = "tool5";
-	private const string TOOL_FIZER_BROKEN_FINGER = "tool6";
+	private const string TOOL_FIXER_BROKEN_FINGER = "tool6";
 	private const string TOOL_LAZER = "tool7";
 	private const string TOOL_MEDICAL_SPRAY = "tool8";
 	private const string TOOL_MEDICAL_BANDAGE = "tool9";

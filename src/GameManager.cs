@@ -141,8 +141,8 @@ public class GameManager : MonoBehaviour
         // to exist already.
         if (!Application.isEditor)
         {
-            ManageStartApp ss = GameObject.Find("StartAppPrefab(Clone)").GetComponent<ManageStartApp>();
-            ss.ManagedShowInterstitial();
+            ManageStartApp manageStartApp = GameObject.Find("StartAppPrefab(Clone)").GetComponent<ManageStartApp>();
+            manageStartApp.ManagedShowInterstitial();
         }
 
         // The Start stage shows the first mucus set. NextPage and PreviousPage swap MucusParts
@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour
         cameraRenderScene.gameObject.SetActive(false);
     }
 
-    public void DeactiveTelescopeFroFinger()
+    public void DeactiveTelescopeForFinger()
     {
         for (int i = 0; i < TelescopeForEachFinger.Length; i++)
         {
@@ -650,10 +650,9 @@ public class GameManager : MonoBehaviour
         if (teethExtract.name.Length == 8)
         {
 
-            string namea1 = teethExtract.name;
             // An 8-character name keeps its first 4 characters and gets the picked suffix: "abcd"
             // + "_8_0" gives "abcd_8_0".
-            namea1 = namea1.Substring(0, 4) + teethName;
+            string spriteName = teethExtract.name.Substring(0, 4) + teethName;
             teethExtract.transform.renderer.enabled = false;
             // "def" does not use the truncated name. It uses the target's full name plus "w" on
             // the parent sprite.
@@ -665,7 +664,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                teethExtract.transform.parent.GetComponent<tk2dSprite>().SetSprite(namea1);
+                teethExtract.transform.parent.GetComponent<tk2dSprite>().SetSprite(spriteName);
                 teethExtract.transform.parent.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
             }
 
@@ -673,10 +672,9 @@ public class GameManager : MonoBehaviour
         if (teethExtract.name.Length == 6)
         {
 
-            string namea2 = teethExtract.name;
             // A 6-character name keeps only its first 2 characters: "ab" + "_12_0" gives
             // "ab_12_0".
-            namea2 = namea2.Substring(0, 2) + teethName;
+            string spriteName = teethExtract.name.Substring(0, 2) + teethName;
             teethExtract.transform.renderer.enabled = false;
             if (teethName == "def")
             {
@@ -685,7 +683,7 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                teethExtract.transform.parent.GetComponent<tk2dSprite>().SetSprite(namea2);
+                teethExtract.transform.parent.GetComponent<tk2dSprite>().SetSprite(spriteName);
                 teethExtract.transform.parent.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 1f);
             }
         }
@@ -753,7 +751,7 @@ public class GameManager : MonoBehaviour
     void ExitGame()
     {
         // Needs the StartApp prefab clone in the scene. The ad call handles exiting the app.
-        ManageStartApp ss = GameObject.Find("StartAppPrefab(Clone)").GetComponent<ManageStartApp>();
-        ss.ManagedShowAdAndExit();
+        ManageStartApp manageStartApp = GameObject.Find("StartAppPrefab(Clone)").GetComponent<ManageStartApp>();
+        manageStartApp.ManagedShowAdAndExit();
     }
 }

@@ -124,7 +124,7 @@ public class MenuManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Initializes the json delayed.
+	/// Asks for the cross-promotion games list after a short delay.
 	/// </summary>
 	IEnumerator InitJsonDelayed(){
 		Debug.Log("InitJsonDelayed");

@@ -163,8 +163,8 @@ public class MucusInit : MonoBehaviour {
 			}
 			
 			if (activate){
-				int pa = Random.Range(1, 3);
-				transform.GetComponent<tk2dSprite>().SetSprite("co_" + pa);
+				int co = Random.Range(1, 3);
+				transform.GetComponent<tk2dSprite>().SetSprite("co_" + co);
 				transform.collider.enabled = true;
 				transform.renderer.enabled = true;
 				co_Count++;
@@ -180,8 +180,8 @@ public class MucusInit : MonoBehaviour {
 			
 			if (activate){
 				// Range(1, 4) yields 1 to 3.
-				int pa = Random.Range(1, 4);
-				transform.GetComponent<tk2dSprite>().SetSprite("la_" + pa);
+				int la = Random.Range(1, 4);
+				transform.GetComponent<tk2dSprite>().SetSprite("la_" + la);
 				transform.collider.enabled = true;
 				transform.renderer.enabled = true;
 				la_Count++;

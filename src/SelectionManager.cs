@@ -105,7 +105,7 @@ public class SelectionManager : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Ons the up locker.
+    /// Opens the Facebook popup that unlocks a locked pet.
     /// </summary>
     public void OnUpLocker()
     {
@@ -113,7 +113,7 @@ public class SelectionManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Ons the close popup.
+    /// Closes the Facebook popup.
     /// </summary>
     public void OnClosePopup()
     {

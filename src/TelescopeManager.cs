@@ -68,7 +68,7 @@ public class TelescopeManager : MonoBehaviour
 			}
 
 			ButtonBackward.SetSprite("left_B");
-			GameManager.Instance.DeactiveTelescopeFroFinger();
+			GameManager.Instance.DeactiveTelescopeForFinger();
 
 		} else {
 			Debug.LogWarning("Please check the object's name or implement the desired condition");
@@ -94,7 +94,7 @@ public class TelescopeManager : MonoBehaviour
 		ToolManager.Instance.CallTelescope(false);
 		GameManager.Instance.ResetCharFromTelescope();
 
-		GameManager.Instance.DeactiveTelescopeFroFinger();
+		GameManager.Instance.DeactiveTelescopeForFinger();
 	}
 
 	// Calls this method with a specific direction

@@ -144,11 +144,11 @@ public class TimerUnlockItem : MonoBehaviour
 	/// <param name="itemId">Item identifier.</param>
 	public void RemoveTimerTickForItem(string itemId)
 	{
-		var ce = ItemIsListeningTimerTick(itemId);
+		var dataTick = ItemIsListeningTimerTick(itemId);
 		
-		if(ce != null)
+		if(dataTick != null)
 		{
-			callbacks.Remove(ce);
+			callbacks.Remove(dataTick);
 		}
 	}
 	

@@ -11,7 +11,7 @@ public class teethInit : MonoBehaviour {
     /// extraction.
     /// </summary>
     public static bool startShake = false;
-    bool tool1;
+    bool isCleaning;
     Color color1, color2;
     float tColor;
     string[] tType=new string[]{"g","m","c"};
@@ -84,14 +84,14 @@ public class teethInit : MonoBehaviour {
             || (other.name == "tool21" && string.Compare("m", GetComponent<tk2dSprite>().CurrentSprite.name[GetComponent<tk2dSprite>().CurrentSprite.name.Length - 1].ToString()) == 0
             || (other.name == "tool51" && string.Compare("c", GetComponent<tk2dSprite>().CurrentSprite.name[GetComponent<tk2dSprite>().CurrentSprite.name.Length - 1].ToString()) == 0)))
         {
-            tool1 = true;
+            isCleaning = true;
         }
     }
 	// Update is called once per frame
 	void Update () {
         // tColor grows by half a second's worth each frame, so the fade ends after about 2 seconds
         // once above 1.
-        if (tool1 && tColor <= 1f)
+        if (isCleaning && tColor <= 1f)
         {
             //colori
             tColor += Time.deltaTime / 2f;
