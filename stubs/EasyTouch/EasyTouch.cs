@@ -7,7 +7,7 @@ using UnityEngine;
 public class Gesture
 {
 	public int fingerIndex, touchCount;
-	public Vector2 startPosition, position, deltaPosition;
+	public Vector2 position, deltaPosition;
 	public float actionTime, deltaPinch, twistAngle;
 	public GameObject pickObject;
 
@@ -121,7 +121,7 @@ public class EasyTouch : MonoBehaviour
 	{
 		var g = new Gesture
 		{
-			touchCount = Input.touchCount, startPosition = start, position = at, deltaPosition = at - last,
+			touchCount = Input.touchCount, position = at, deltaPosition = at - last,
 			actionTime = Time.time - startTime, pickObject = pick, deltaPinch = pinch, twistAngle = twist
 		};
 		if (handler != null) handler(g);
